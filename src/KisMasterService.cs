@@ -22,7 +22,7 @@ namespace MiviVel
         /// <summary>
         /// {0} is replaced by the lowercase market prefix nas, nys or ams.
         /// </summary>
-        private const string MASTER_URL = "https://new.real.download.dws.co.kr/common/master/{0}mst.cod.zip";
+        private static string MASTER_URL => Constants.MASTER_URL;
         private readonly KisRestService _rest;
 
         public event Action<string> OnLog;

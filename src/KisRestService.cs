@@ -24,7 +24,7 @@ namespace MiviVel
         // ================================================================
         // 상수
         // ================================================================
-        private const string BASE_URL = "https://openapi.koreainvestment.com:9443";
+        private static string BASE_URL => Constants.KIS_REST_URL;
 
         // Rate limiter (최소 간격 1000ms)
         private const int MIN_CALL_INTERVAL_MS = 1000;

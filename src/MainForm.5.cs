@@ -10,8 +10,6 @@ using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using System.Net.WebSockets;
 using System.Globalization;
 using System.Linq.Expressions;
-using SmileSignalR;
-using SmileSignalR.V3;
 using System.Net.NetworkInformation;
 using System.Net.Http.Headers;
 using System.IO.Compression;

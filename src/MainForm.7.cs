@@ -12,7 +12,24 @@ namespace MiviVel
     {
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-
+            // 미체결 주문취소 버튼: 그 주문만 미체결수량 전부 취소
+            if (e.RowIndex < 0 || outstandingDataGridView.Columns[e.ColumnIndex].Name != "미체결_주문취소") return;
+            int i = e.RowIndex;
+            bool isBuy = outstandingDataGridView["미체결_주문구분", i].Value.ToString().Contains("매수");
+            string gubun = isBuy ? "매수" : "매도";
+            string stockCode = outstandingDataGridView["미체결_종목코드", i].Value.ToString();
+            string stockName = outstandingDataGridView["미체결_종목명", i].Value.ToString();
+            int stockQty = int.Parse(outstandingDataGridView["미체결_미체결수량", i].Value.ToString().Replace(",", ""));
+            decimal limitPrice = KV.Dec(outstandingDataGridView["미체결_주문가격", i].Value.ToString());
+            string orgOrderNo = outstandingDataGridView["미체결_주문번호", i].Value.ToString();
+            int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, accountLabel.Text, isBuy ? 3 : 4, stockCode, stockQty, 0m, "00", orgOrderNo);
+            CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
+            CommonFunction.WriteMessage(messagTextBox, gubun + "주문 취소가 " + (returnCode == 0 ? "성공하였습니다..." : "실패하였습니다..."));
+            CommonFunction.WriteMessage(messagTextBox, "[" + gubun + "취소요청][" + stockCode + "][" + stockName + "]");
+            if (returnCode != 0) return;
+            insertAutoDataGridView(gubun + "취소", stockCode, stockName, limitPrice, stockQty);
+            if (isBuy) removeBuyItemList(stockCode, stockName);
+            outstandingDataGridView.Rows.RemoveAt(i);
         }
 
         /// <summary>
@@ -25,7 +42,23 @@ namespace MiviVel
 
         private void stockDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-
+            if (e.RowIndex < 0) return;
+            string column = stockDataGridView.Columns[e.ColumnIndex].Name;
+            if (column == "잔고_매도" || column == "잔고_절반매도")
+            {
+                // 그 종목만 매도가능수량 전부(전체매도) 또는 절반(절반매도)을 현재가로 매도
+                string stockCode = stockDataGridView["잔고_종목코드", e.RowIndex].Value.ToString();
+                int canSaleQty = int.Parse(stockDataGridView["잔고_가능수량", e.RowIndex].Value.ToString().Replace(",", ""));
+                decimal nowPrice = KV.Dec(stockDataGridView["잔고_현재가", e.RowIndex].Value.ToString());
+                if (column == "잔고_매도") sellOrder("매도주문(전체매도)", stockCode, nowPrice, canSaleQty);
+                else sellOrder("매도주문(절반매도)", stockCode, nowPrice, canSaleQty / 2);
+            }
+            else if (column == "잔고_매도제외")
+            {
+                // 체크 값을 바로 반영하고 주문상태에 저장해야 다음 잔고조회 후에도 유지된다.
+                stockDataGridView.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                saveOrder();
+            }
         }
 
         private void buyResetButton_Click(object sender, EventArgs e)
@@ -177,7 +210,7 @@ namespace MiviVel
                         var content = new FormUrlEncodedContent(postData);
                         // The bot token is part of the URL path, so the stored token must not
                         // contain characters that would change the path.
-                        var url = $"https://api.telegram.org/bot{_tokenValue}/sendMessage";
+                        var url = $"{Constants.TELEGRAM_URL}/bot{_tokenValue}/sendMessage";
                         using (var client = new System.Net.Http.HttpClient())
                         {
                             client.Timeout = TimeSpan.FromSeconds(5); // 타임아웃 5초 설정
@@ -430,9 +463,9 @@ namespace MiviVel
                         string outstandingPrice = outstandingDataGridView["미체결_주문가격", i].Value.ToString().Replace(",", "");
                         string orgOrderNo = outstandingDataGridView["미체결_주문번호", i].Value.ToString();
 
-                        // A cancel request passes quantity 0, price zero and the original order
-                        // number. The "00" type is fixed here and does not follow the combo box.
-                        int sendReturn = openApi.SendOrder("주식주문", DISPALY_NUM, accNo, 3, newCode, 0, Decimal.Zero, "00", orgOrderNo);
+                        // A cancel request passes the unfilled quantity, price zero and the original
+                        // order number. The "00" type is fixed here and does not follow the combo box.
+                        int sendReturn = openApi.SendOrder("주식주문", DISPALY_NUM, accNo, 3, newCode, int.Parse(outstandingQty), Decimal.Zero, "00", orgOrderNo);
                         if (sendReturn == 0)
                         {
                             CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
@@ -585,7 +618,7 @@ namespace MiviVel
                 using (var client = new System.Net.Http.HttpClient())
                 {
                     client.Timeout = TimeSpan.FromSeconds(5); // 타임아웃 5초 설정
-                    using (var response = await client.PostAsync(@"https://api.trading-service.example/client/checkApproveKey", sendData))
+                    using (var response = await client.PostAsync(Constants.TRADING_SERVICE_URL + "/client/checkApproveKey", sendData))
                     {
                         using (HttpContent content = response.Content)
                         {
@@ -692,7 +725,7 @@ namespace MiviVel
                 using (var client = new System.Net.Http.HttpClient())
                 {
                     client.Timeout = TimeSpan.FromSeconds(5); // 타임아웃 5초 설정
-                    using (var response = await client.PostAsync(@"https://api.trading-service.example/client/getApproveKeyValid", sendData))
+                    using (var response = await client.PostAsync(Constants.TRADING_SERVICE_URL + "/client/getApproveKeyValid", sendData))
                     {
                         using (HttpContent content = response.Content)
                         {
@@ -811,7 +844,7 @@ namespace MiviVel
                 using (var client = new System.Net.Http.HttpClient())
                 {
                     client.Timeout = TimeSpan.FromSeconds(5); // 타임아웃 5초 설정
-                    using (var response = await client.PostAsync(@"https://api.trading-service.example/client/checkAppVersion", content))
+                    using (var response = await client.PostAsync(Constants.TRADING_SERVICE_URL + "/client/checkAppVersion", content))
                     {
                         using (HttpContent c = response.Content)
                         {

@@ -28,7 +28,7 @@ namespace MiviVel
 				// Five-second timeout; a timeout also ends up in the catch block as an error
 				// dialog.
 				client.Timeout = TimeSpan.FromSeconds(5.0);
-				using HttpResponseMessage response = await client.PostAsync("https://api.stockservice.example/client/registerApproveKey", sendData);
+				using HttpResponseMessage response = await client.PostAsync(Constants.STOCK_SERVICE_URL + "/client/registerApproveKey", sendData);
 				using HttpContent content = response.Content;
 				string reuslt = await content.ReadAsStringAsync();
 				Console.WriteLine("requestRegisterApproveKey===========" + reuslt);
@@ -102,7 +102,7 @@ namespace MiviVel
 			{
 				using HttpClient client = new HttpClient();
 				client.Timeout = TimeSpan.FromSeconds(5.0);
-				using HttpResponseMessage response = await client.PostAsync("https://api.stockservice.example/client/getApproveKeyDetail", sendData);
+				using HttpResponseMessage response = await client.PostAsync(Constants.STOCK_SERVICE_URL + "/client/getApproveKeyDetail", sendData);
 				using HttpContent content = response.Content;
 				string str = await content.ReadAsStringAsync();
 				Console.Out.WriteLine("requestCheckUserInfo=========" + str);
@@ -585,9 +585,9 @@ namespace MiviVel
 						else if (CancelAllowed(orgOrderNo, (double)buyWaitSecondNumericUpDown.Value))
 						{
 							_cancelRequested[orgOrderNo] = DateTime.Now;
-							// Order type 3 cancels a buy order. Quantity 0 and price 0 are passed
-							// because the original order number identifies what to cancel.
-							int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 3, stockCode, 0, 0m, "00", orgOrderNo);
+							// Order type 3 cancels a buy order. The unfilled quantity and price 0 are
+							// passed with the original order number that identifies what to cancel.
+							int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 3, stockCode, int.Parse(stockQty), 0m, "00", orgOrderNo);
 							if (returnCode == 0)
 							{
 								CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
@@ -645,7 +645,7 @@ namespace MiviVel
 						_cancelRequested[orgOrderNo] = DateTime.Now;
 						// Order type 4 cancels a sell order. Unlike the buy cancel, buyItemList is
 						// left untouched.
-						int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 4, stockCode, 0, 0m, "00", orgOrderNo);
+						int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 4, stockCode, int.Parse(stockQty), 0m, "00", orgOrderNo);
 						if (returnCode == 0)
 						{
 							CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
