@@ -18,7 +18,7 @@ namespace MiviVel.Tests
     /// </summary>
     public static class Ui
     {
-        public const string STUB = "http://127.0.0.1:18080";
+        public static readonly string STUB = Environment.GetEnvironmentVariable("MIVIVEL_KIS_REST_URL") ?? "http://127.0.0.1:18080";
         static Thread thread;
         static Control invoker;
         static readonly HttpClient http = new HttpClient();
@@ -29,11 +29,11 @@ namespace MiviVel.Tests
         static Ui()
         {
             Set("MIVIVEL_KIS_REST_URL", STUB);
-            Set("MIVIVEL_KIS_WS_URL", "ws://127.0.0.1:18080/kisws");
+            Set("MIVIVEL_KIS_WS_URL", STUB.Replace("http:", "ws:") + "/kisws");
             Set("MIVIVEL_MASTER_URL", STUB + "/common/master/{0}mst.cod.zip");
             Set("MIVIVEL_TRADING_SERVICE_URL", STUB);
             Set("MIVIVEL_STOCK_SERVICE_URL", STUB);
-            Set("MIVIVEL_RELAY_WS_URL", "ws://127.0.0.1:18080/relay");
+            Set("MIVIVEL_RELAY_WS_URL", STUB.Replace("http:", "ws:") + "/relay");
             Set("MIVIVEL_TELEGRAM_URL", STUB);
         }
 
