@@ -14,7 +14,7 @@ namespace MiviVel
     ///  - 접속전문 (클라이언트 → 서버, 접속 직후 1회): {"type":"CONNECT","approveKey":"&lt;인증키&gt;"}
     ///  - 서버 응답: {"type":"CONNECT_SUCCESS"} 접속 성공 / {"type":"NOT_VALID"} 인증키 무효 /
     ///              {"type":"DUPLICATE_LOGIN"} 같은 인증키로 이미 접속중 / {"type":"FORCE_DISCONNECT"} 강제 종료
-    ///  - 트레이딩뷰 신호: {"exchange":"NASDAQ","ticker":"AAPL","price":"190.5","action":"buy","position":"open","timenow":"2024-01-01T14:30:00Z", ...}
+    ///  - 트레이딩뷰 신호 (action "open" 매수 / "close" 매도): {"exchange":"NASDAQ","ticker":"AAPL","price":"190.5","action":"open","position":"long","timenow":"2024-01-01T14:30:00Z", ...}
     /// 받은 메시지는 종류와 상관없이 그대로 MainForm.Ws_OnMessageTradingView로 넘긴다 (UI 마샬링은 폼에서).
     /// </summary>
     public class MangoClient

@@ -23,5 +23,5 @@ start_stubs() {
         export DISPLAY=:99
         sleep 1
     fi
-    trap 'kill $STUB_PID $XVFB_PID 2>/dev/null' EXIT
+    trap 'kill $STUB_PID $XVFB_PID 2>/dev/null || true' EXIT
 }
