@@ -150,8 +150,11 @@ namespace MiviVel
                 // rejected or converted as local time.
                 DateTime etOpen = DateTime.SpecifyKind(todayEt.AddHours(9).AddMinutes(30), DateTimeKind.Unspecified);
                 DateTime etClose = DateTime.SpecifyKind(todayEt.AddHours(16), DateTimeKind.Unspecified);
-                DateTime kstOpen = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(etOpen, "Eastern Standard Time", "Korea Standard Time");
-                DateTime kstClose = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(etClose, "Eastern Standard Time", "Korea Standard Time");
+                // Windows는 Windows 시간대 이름, Mono(리눅스)는 IANA 시간대 이름만 찾는다.
+                bool win = Environment.OSVersion.Platform == PlatformID.Win32NT;
+                string etId = win ? "Eastern Standard Time" : "America/New_York", kstId = win ? "Korea Standard Time" : "Asia/Seoul";
+                DateTime kstOpen = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(etOpen, etId, kstId);
+                DateTime kstClose = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(etClose, etId, kstId);
                 startHour = kstOpen.Hour;
                 startMin = kstOpen.Minute;
                 endHour = kstClose.Hour;
@@ -635,6 +638,7 @@ namespace MiviVel
                             }
                             else
                             {
+                                stopCondition();
                                 loginButton.Enabled = false;
                                 requestButton.Enabled = false;
                                 startButton.Enabled = false;
@@ -642,7 +646,6 @@ namespace MiviVel
                                 isTrading = false;
                                 allSellStockButton.Enabled = false;
 
-                                stopCondition();
                                 CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
                                 CommonFunction.WriteMessage(messagTextBox, "인증키가 만료되었거나 유효하지 않습니다.");
                                 CommonFunction.WriteMessage(messagTextBox, "정상적인 자동매매가 이루어지지 않습니다.");

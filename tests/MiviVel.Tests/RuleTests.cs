@@ -1,3 +1,4 @@
+using System;
 using MiviVel;
 using Xunit;
 
@@ -14,6 +15,34 @@ namespace MiviVel.Tests
         public void HogaPrice_ApplyPercent_KeepsUsPriceStep(double price, double percent, bool isBuy, double expected)
         {
             Assert.Equal((decimal)expected, new HogaPrice().ApplyPercent((decimal)price, (decimal)percent, isBuy, "AAPL"));
+        }
+
+        [Theory]
+        [InlineData("PSx7-앱키-secret/+=")]
+        [InlineData("1234567890:AAH-telegram_token")]
+        public void EncryptField_RoundTripsAndHidesTheValue(string secret)
+        {
+            string cipher = CommonFunction.EncryptField(secret);
+            Assert.DoesNotContain(secret, cipher);
+            Assert.Equal(secret, CommonFunction.DecryptField(cipher));
+        }
+
+        [Theory]
+        [InlineData("plain-api-key")]                // not base64: a file written before encryption
+        [InlineData("AAECAwQFBgcICQoLDA0ODw==")]     // base64 of foreign bytes: another PC's file
+        [InlineData("")]
+        public void DecryptField_ForeignText_GivesEmpty(string foreign)
+        {
+            Assert.Equal("", CommonFunction.DecryptField(foreign));
+        }
+
+        [Theory]
+        [InlineData("PSabcdefghijk", 8, 0, "PSabcdef*****")] // API key: first 8 shown
+        [InlineData("987654321", 0, 4, "*****4321")]         // chat id: last 4 shown
+        [InlineData("abc", 3, 0, "***")]                     // too short: all masked
+        public void GetMaskedValue_ShowsOnlyTheEdgesAsked(string value, int start, int end, string expected)
+        {
+            Assert.Equal(expected, CommonFunction.GetMaskedValue(value, start, end));
         }
     }
 }

@@ -114,7 +114,7 @@ namespace MiviVel.Tests
     public sealed class App : IDisposable
     {
         public static readonly JObject Market = JObject.Parse(System.IO.File.ReadAllText(FindMarketFile()));
-        public readonly MainForm Form;
+        public MainForm Form { get; private set; }
 
         public App(Action<App> beforeShow = null, bool keepFiles = false)
         {
@@ -126,15 +126,17 @@ namespace MiviVel.Tests
                 System.IO.File.Delete(Constants.CONFIG_FILE_PATH);
                 System.IO.File.Delete(Constants.ORDER_FILE_PATH);
             }
-            Form = Ui.Run(() =>
+            // Built and shown in one UI call, as Application.Run(new MainForm()) does: an idle
+            // moment in between would run Application_Idle before the window has a handle.
+            Ui.Run(() =>
             {
                 Common.openApi = new KisApiAdapter();
                 Common.isLogin = false;
                 Common.orderList.Clear();
-                return new MainForm();
+                Form = new MainForm();
+                beforeShow?.Invoke(this);
+                Form.Show();
             });
-            beforeShow?.Invoke(this);
-            Ui.Run(() => Form.Show());
         }
 
         static string FindMarketFile()
@@ -150,7 +152,13 @@ namespace MiviVel.Tests
 
         public object Call(string method, params object[] args) => Ui.Run(() => typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Form, args));
 
-        public void Click(string button) => Ui.Run(() => Field<Button>(button).PerformClick());
+        /// <summary>Presses the button once no dialog is open (a dialog disables the window until its loop ends).</summary>
+        public void Click(string button) => Assert.True(Ui.WaitFor(() =>
+        {
+            if (!Form.Enabled || Application.OpenForms.Cast<Form>().Any(f => !(f is MainForm) && f.Visible)) return false;
+            Field<Button>(button).PerformClick();
+            return true;
+        }), "a dialog stayed open: " + button);
 
         public string Log => Ui.Run(() => Field<RichTextBox>("messagTextBox").Text);
 
@@ -164,6 +172,8 @@ namespace MiviVel.Tests
         /// </summary>
         public string PassLicence()
         {
+            // After the start-up check has answered (it would lock the buttons again if it saw this key).
+            Assert.True(Ui.WaitFor(() => Ui.DialogSaid("인증키")), "no start-up licence answer");
             string key = "TEST-" + Guid.NewGuid().ToString("N");
             Ui.Run(() =>
             {
@@ -190,7 +200,13 @@ namespace MiviVel.Tests
 
         public void Dispose()
         {
-            Ui.Run(() => { Field<System.Windows.Forms.Timer>("timer1").Stop(); Form.Close(); Form.Dispose(); });
+            Ui.Run(() =>
+            {
+                // A window closed before its first idle moment must not run the start-up check later.
+                Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), Form,
+                    typeof(MainForm).GetMethod("Application_Idle", BindingFlags.Instance | BindingFlags.NonPublic));
+                Field<System.Windows.Forms.Timer>("timer1").Stop(); Form.Close(); Form.Dispose();
+            });
             Ui.Post("/stub/reset", "{}");
         }
     }
