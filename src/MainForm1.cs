@@ -390,9 +390,10 @@ namespace MiviVel
 		{
 			using (new CenterWinDialog(this))
 			{
-				// Sells only after confirmation and while the message loop is running; stocks
-				// marked as excluded are left to allSellStock.
-				if (MessageBox.Show( "잔고에 있는 전체종목 매도를 실행 하시겠습니까 ? " + "\n\r(매도제외 체크한 종목은 매도되지 않습니다.) ", "수동매도(전체)", MessageBoxButtons.YesNo) == DialogResult.Yes && Application.MessageLoop)
+				// Sells only after confirmation; stocks marked as excluded are left to allSellStock.
+				// (Application.MessageLoop is not checked: under Mono it reads false once any modal
+				// dialog has closed, this confirmation included.)
+				if (MessageBox.Show( "잔고에 있는 전체종목 매도를 실행 하시겠습니까 ? " + "\n\r(매도제외 체크한 종목은 매도되지 않습니다.) ", "수동매도(전체)", MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
 					allSellStock("전체종목매도");
 					CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
