@@ -262,7 +262,12 @@ namespace MiviVel
 
         private void manualButton_Click(object sender, EventArgs e)
         {
-            Process.Start(new ProcessStartInfo { FileName = "https://wikidocs.net/book/19649", UseShellExecute = true });
+            string manualUrl = "https://wikidocs.net/book/19649";
+            // Mono(리눅스)은 URL을 셸 실행으로 열지 못하므로 시스템 브라우저를 xdg-open으로 연다.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                Process.Start(new ProcessStartInfo { FileName = manualUrl, UseShellExecute = true });
+            else
+                Process.Start("xdg-open", manualUrl);
             return;
         }
 

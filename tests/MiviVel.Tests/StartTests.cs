@@ -89,11 +89,19 @@ namespace MiviVel.Tests
             }
         }
 
-        // J25: 종료 answered No keeps the window; 망고스케줄 with no MangoSchedule.exe says so.
-        // (매뉴얼 is not tested: Mono's shell execute of a URL always throws here, see the report.)
+        // J25: 종료 answered No keeps the window; 매뉴얼 hands the page to the system's browser
+        // (xdg-open, here a script on PATH that writes down its argument); 망고스케줄 with no
+        // MangoSchedule.exe says so.
         [Fact]
-        public void Exit_No_KeepsWindow_And_MissingScheduler_ShowsError()
+        public void Exit_No_KeepsWindow_Manual_OpensBrowser_MissingScheduler_ShowsError()
         {
+            string bin = Path.Combine(Path.GetTempPath(), "mivivel-browser");
+            string opened = Path.Combine(bin, "opened.txt");
+            Directory.CreateDirectory(bin);
+            File.Delete(opened);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             using (var app = new App())
             {
                 Assert.True(Ui.WaitFor(() => Ui.DialogSaid("인증키"))); // start-up licence answer shown
@@ -101,6 +109,9 @@ namespace MiviVel.Tests
                 app.Click("exitButton");
                 Assert.True(Ui.DialogSaid("자동매매 프로그램을 종료하시겠습니까?"), string.Join("|", Ui.Dialogs));
                 Assert.True(Ui.Run(() => app.Form.Visible && !app.Form.IsDisposed));
+                app.Click("manualButton");
+                Assert.True(Ui.WaitFor(() => File.Exists(opened)));
+                Assert.Equal("https://wikidocs.net/book/19649", File.ReadAllText(opened).Trim());
                 Ui.Answer = DialogResult.OK;
                 Ui.Run(() => app.Field<ToolStripMenuItem>("mangoScheduleMenuItem").PerformClick());
                 Assert.True(Ui.WaitFor(() => Ui.DialogSaid("망고스케줄 프로그램을 시작 하실 수 없습니다.")), string.Join("|", Ui.Dialogs));
