@@ -402,27 +402,13 @@ namespace MiviVel
         }
 
         // ---- 비정상 종료 시 팝업(MessageBox) 표시 ----
-        // STA 보장을 위해 별도 STA 스레드에서 표시하여 UI 스레드를 막지 않고 팝업 제공.
+        // 폼의 UI 스레드에 BeginInvoke로 띄워 재연결 루프가 기다리지 않게 함.
         private void ShowDisconnectWarning(string title, string body)
         {
-            // MessageBox needs an STA thread. It runs on its own background thread so neither the
-            // UI thread nor the reconnect loop waits for the user to click OK.
-            var t = new System.Threading.Thread(() =>
-            {
-                try
-                {
-                    MessageBox.Show(body, title,
-                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine("[Adapter] ShowDisconnectWarning 예외: " + ex.Message);
-                }
-            });
-            t.SetApartmentState(System.Threading.ApartmentState.STA);
-            // As a background thread, an open popup does not keep the process alive on exit.
-            t.IsBackground = true;
-            t.Start();
+            // Posted to the form's UI thread, so the reconnect loop does not wait for the user to
+            // click OK. A second GUI thread is not used: under Mono its X11 calls deadlock with the
+            // main window's (for example while its log box scrolls).
+            FireOnUI(() => MessageBox.Show(body, title, MessageBoxButtons.OK, MessageBoxIcon.Warning));
         }
 
         // ---- 토큰 자동 갱신 타이머 ----

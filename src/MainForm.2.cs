@@ -229,6 +229,7 @@ namespace MiviVel
 
             // Any mutex held for an earlier key is released first, so restarting with a different
             // key does not keep the old key locked.
+            _authKeyMutex?.ReleaseMutex();
             _authKeyMutex?.Dispose();
             _authKeyMutex = null;
             bool isFirstProcess;
@@ -311,7 +312,6 @@ namespace MiviVel
                 {
                     loginButton.Enabled = false;
                     requestButton.Enabled = false;
-                    startButton.Enabled = false;
                     stopButton.Enabled = false;
                     // Trading is switched off before stopCondition so no signal handled in between
                     // can place an order; the buttons stay disabled until restart because the key
@@ -324,6 +324,7 @@ namespace MiviVel
                     CommonFunction.WriteMessage(messagTextBox, "1개의 인증키당 1개의 접속만 허용됩니다.");
                     CommonFunction.WriteMessage(messagTextBox, "인증키와 이중접속여부 확인 바랍니다.");
                     stopCondition();
+                    startButton.Enabled = false;
                     this.BeginInvoke(new Action( () =>
                     {
                         MessageBox.Show(this, "해당인증키는 이미 다른 프로그램에서 접속중입니다.\r\n1개의 인증키당 1개의 접속만 허용됩니다.\r\n인증키와 이중접속여부 확인 바랍니다.", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -362,7 +363,6 @@ namespace MiviVel
                     {
                         CommonFunction.WriteMessage(messagTextBox, "한국투자증권 로그인을 시도합니다.");
                         await Common.openApi.CommConnectAsync(_apiKeyValue.Trim(), _secretKeyValue.Trim(), _accountValue.Trim(), _htsIdValue.Trim());
-                        loginButton.Enabled = false;
                         updateConnectionStatus();
                         if (autoStartCheckBox.Checked && !isTrading)
                         {

@@ -207,6 +207,9 @@ namespace MiviVel.Tests
                     typeof(MainForm).GetMethod("Application_Idle", BindingFlags.Instance | BindingFlags.NonPublic));
                 Field<System.Windows.Forms.Timer>("timer1").Stop(); Form.Close(); Form.Dispose();
             });
+            // the process outlives the window: its broker socket must not reconnect into later tests
+            Common.openApi.AutoReconnectEnabled = false;
+            Common.openApi.Ws.Disconnect();
             Ui.Post("/stub/reset", "{}");
         }
     }
