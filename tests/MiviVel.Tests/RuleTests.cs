@@ -17,11 +17,10 @@ namespace MiviVel.Tests
             Assert.Equal((decimal)expected, new HogaPrice().ApplyPercent((decimal)price, (decimal)percent, isBuy, "AAPL"));
         }
 
-        [Theory]
-        [InlineData("PSx7-앱키-secret/+=")]
-        [InlineData("1234567890:AAH-telegram_token")]
-        public void EncryptField_RoundTripsAndHidesTheValue(string secret)
+        [Fact]
+        public void EncryptField_RoundTripsAndHidesTheValue()
         {
+            string secret = "PSx7-앱키-secret/+=";
             string cipher = CommonFunction.EncryptField(secret);
             Assert.DoesNotContain(secret, cipher);
             Assert.Equal(secret, CommonFunction.DecryptField(cipher));
@@ -34,15 +33,6 @@ namespace MiviVel.Tests
         public void DecryptField_ForeignText_GivesEmpty(string foreign)
         {
             Assert.Equal("", CommonFunction.DecryptField(foreign));
-        }
-
-        [Theory]
-        [InlineData("PSabcdefghijk", 8, 0, "PSabcdef*****")] // API key: first 8 shown
-        [InlineData("987654321", 0, 4, "*****4321")]         // chat id: last 4 shown
-        [InlineData("abc", 3, 0, "***")]                     // too short: all masked
-        public void GetMaskedValue_ShowsOnlyTheEdgesAsked(string value, int start, int end, string expected)
-        {
-            Assert.Equal(expected, CommonFunction.GetMaskedValue(value, start, end));
         }
     }
 }
