@@ -8,7 +8,7 @@
 //   POST /client/checkAppVersion (form programId, appVersion, appType)
 //     -> 200 {"ok":true,"resultCode":"0000","versionCheck":"Y"}                      client same or newer
 //     -> 200 {"ok":true,"resultCode":"0000","versionCheck":"N","appVersion":"<newest>"} newest is newer
-//   POST /stub/version {"version":"1.0.4"} -> 200 {"latestVersion":"1.0.4"} (400 if blank); GET /stub/version
+//   POST /stub/version {"version":"1.0.4"} -> 200 {"latestVersion":"1.0.4"} (400 if blank)
 // Relay (one live connection per key; one frame at a time per socket):
 //   WS /relay   client -> {"type":"CONNECT","approveKey":"<key>"}
 //     relay -> {"type":"CONNECT_SUCCESS"} | {"type":"NOT_VALID"} (empty/missing key, then close)
@@ -22,7 +22,7 @@
 //   POST /bot{token}/sendMessage (form or JSON: chat_id, text)
 //     -> 200 {"ok":true,"result":{"message_id":n,"date":unix,"chat":{"id":..},"text":".."}}
 //     -> 400 {"ok":false,"error_code":400,"description":"Bad Request: chat_id is empty"}
-//   GET /stub/chat -> [{"token","chat_id","text","message_id"}...]; DELETE /stub/chat clears it
+//   GET /stub/chat -> [{"token","chat_id","text","message_id"}...]
 using System.Collections.Concurrent;
 using System.Net.WebSockets;
 using System.Text;
@@ -77,7 +77,6 @@ public static class ServiceStubs
                 ? Reply(new { ok = true, resultCode = "0000", versionCheck = "N", appVersion = newest })
                 : Reply(new { ok = true, resultCode = "0000", versionCheck = "Y" });
         });
-        app.MapGet("/stub/version", () => Reply(new { latestVersion = Volatile.Read(ref latest) }));
         app.MapPost("/stub/version", async (HttpRequest req) =>
         {
             var v = (await ReadFields(req)).GetValueOrDefault("version")?.Trim();
@@ -141,7 +140,6 @@ public static class ServiceStubs
             return Reply(new { ok = true, result = new { message_id = id, date = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), chat = new { id = chatRef }, text } });
         });
         app.MapGet("/stub/chat", () => { lock (chat) return Reply(chat.ToArray()); });
-        app.MapDelete("/stub/chat", () => { lock (chat) chat.Clear(); return Reply(new { cleared = true }); });
     }
 
     // A key is taken if nobody holds it or the holder's socket is no longer open.

@@ -77,7 +77,7 @@ namespace MiviVel.Tests
                 Assert.Equal(new[] { 2970m.ToString("N4"), 3100m.ToString("N4"), 130m.ToString("N4"), "4.38", 100000m.ToString("N4") },
                     Ui.Run(() => new[] { "amountLabel1", "amountLabel2", "amountLabel3", "amountLabel5", "amountLabel4" }.Select(n => app.Field<Label>(n).Text).ToArray()));
                 // real-time prices subscribed for the holdings
-                Assert.True(PriceReaches(app, "AAPL", 195m), app.Log);
+                Trade.Tick(app, "AAPL", 195m);
             }
         }
 
@@ -89,19 +89,6 @@ namespace MiviVel.Tests
                 Ui.Run(() => { var t = app.Field<TabControl>("tabControl1"); t.SelectedIndex = 1; t.SelectedIndex = 0; });
                 Assert.True(Ui.WaitFor(() => Ui.DialogSaid("먼저 한투 로그인")), string.Join("|", Ui.Dialogs));
             }
-        }
-
-        /// <summary>Sets the stand-in's price until the holdings grid shows it (subscriptions are asynchronous).</summary>
-        public static bool PriceReaches(App app, string code, decimal price, int seconds = 15)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (DateTime.Now < end)
-            {
-                Ui.Post("/stub/price", "{\"code\":\"" + code + "\",\"price\":" + price.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}");
-                if (Ui.WaitFor(() => app.Grid("stockDataGridView").Rows.Cast<DataGridViewRow>()
-                    .Any(r => (string)r.Cells["잔고_종목코드"].Value == code && (string)r.Cells["잔고_현재가"].Value == price.ToString("N4")), 1)) return true;
-            }
-            return false;
         }
     }
 }

@@ -19,11 +19,11 @@ namespace MiviVel.Tests
                 Trade.Set(app, "reBuyCheckBox", true);
                 app.Call("buyOrder", "매수주문", "TSLA", 240m, 1);          // open (market 250)
                 Assert.True(Trade.Ordered("TSLA", "buy", 1));
-                Ui.Post("/stub/price", "{\"code\":\"TSLA\",\"price\":240}");  // crosses it: filled
-                Assert.True(Trade.Poll(() => Trade.AutoRow(app, "매수체결", "TSLA") && Trade.Row(app, "TSLA") >= 0, 25), app.Log);
+                Ui.SetPrice("TSLA", 240m);  // crosses it: filled
+                Assert.True(Ui.WaitFor(() => Trade.AutoRow(app, "매수체결", "TSLA") && Trade.Row(app, "TSLA") >= 0, 25), app.Log);
                 Assert.Contains(app.Field<List<ItemInfo>>("buyItemList"), i => i.itemCode == "TSLA");
                 app.Call("sellOrder", "매도주문", "AAPL", 190m, 10);         // at the market: filled
-                Assert.True(Trade.Poll(() => Trade.AutoRow(app, "매도체결", "AAPL") && Trade.Row(app, "AAPL") < 0, 25), app.Log);
+                Assert.True(Ui.WaitFor(() => Trade.AutoRow(app, "매도체결", "AAPL") && Trade.Row(app, "AAPL") < 0, 25), app.Log);
             }
         }
 
@@ -82,11 +82,11 @@ namespace MiviVel.Tests
                 app.Call("buyOrder", "매수주문", "TSLA", 240m, 1);   // both open (markets 250, 120)
                 app.Call("buyOrder", "매수주문", "NVDA", 110m, 1);
                 var grid = app.Grid("outstandingDataGridView");
-                Assert.True(Trade.Poll(() => Ui.Run(() => grid.RowCount) == 2, 25), app.Log);
+                Assert.True(Ui.WaitFor(() => Ui.Run(() => grid.RowCount) == 2, 25), app.Log);
                 int r = Ui.Run(() => grid.Rows.Cast<DataGridViewRow>().First(x => "TSLA".Equals(x.Cells["미체결_종목코드"].Value)).Index);
                 Trade.ClickCell(app, "dataGridView1_CellContentClick", "outstandingDataGridView", "미체결_주문취소", r);
                 Assert.Equal("NVDA", Ui.Run(() => grid.RowCount == 1 ? grid["미체결_종목코드", 0].Value : null));
-                Assert.True(Trade.Poll(() => (string)Trade.Orders("TSLA", "buy")[0]["status"] == "취소"), Ui.Get("/stub/state"));
+                Assert.True(Ui.WaitFor(() => (string)Trade.Orders("TSLA", "buy")[0]["status"] == "취소"), Ui.Get("/stub/state"));
                 Assert.Equal("미체결", (string)Trade.Orders("NVDA", "buy")[0]["status"]);
             }
         }
@@ -97,7 +97,7 @@ namespace MiviVel.Tests
             using (var app = Trade.LoggedIn())
             {
                 app.Call("sellOrder", "매도주문", "AAPL", 190m, 10);
-                Assert.True(Trade.Poll(() => Trade.Orders("AAPL", "sell").Any(o => (int)o["filled"] == 10)), Ui.Get("/stub/state"));
+                Assert.True(Ui.WaitFor(() => Trade.Orders("AAPL", "sell").Any(o => (int)o["filled"] == 10)), Ui.Get("/stub/state"));
                 var ccnl = Common.openApi.Rest.GetTodayCcnl().Result;
                 Assert.Contains(ccnl.output, o => o.pdno == "AAPL" && o.sll_buy_dvsn_cd == "01" && o.ft_ccld_qty == "10");
             }

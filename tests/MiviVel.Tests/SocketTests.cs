@@ -25,15 +25,12 @@ namespace MiviVel.Tests
             return ws;
         }
 
-        static void Price(string code, decimal price) =>
-            Ui.Post("/stub/price", "{\"code\":\"" + code + "\",\"price\":" + price.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}");
-
         /// <summary>Sets a price until its tick comes back (the subscribe answer is asynchronous).</summary>
         static T FirstTick<T>(BlockingCollection<T> got, string code, decimal price)
         {
             for (int i = 0; i < 20; i++)
             {
-                Price(code, price);
+                Ui.SetPrice(code, price);
                 if (got.TryTake(out T d, 500)) return d;
             }
             throw new TimeoutException("no tick for " + code);
@@ -51,7 +48,7 @@ namespace MiviVel.Tests
                 // a buy of 2 at 200 fills at once at 190: volume 2, amount 380
                 Assert.NotNull(rest.SendOrder(1, "AAPL", "NAS", 2, 200m, false).Result);
                 FirstTick(got, "AAPL", 185m);
-                Price("AAPL", 200m);
+                Ui.SetPrice("AAPL", 200m);
                 Assert.True(got.TryTake(out var d, 5000));
                 Assert.Equal(new object[] { "AAPL", 200m, 10m, 5.26, 2L, 380m, 190m, 200m, 185m },
                     new object[] { d.StockCode, d.현재가, d.전일대비, d.등락율, d.거래량, d.거래대금, d.시가, d.고가, d.저가 });
@@ -76,7 +73,7 @@ namespace MiviVel.Tests
                 Assert.True(notes.TryTake(out var accept, 5000));
                 Assert.Equal(new[] { "0", "1234567801", odno, "TSLA", "테슬라", "2", "3", "", "접수" },
                     new[] { accept.Gubun, accept.AccNo, accept.OrderNo, accept.StockCode, accept.StockName, accept.BuySellType, accept.OrderQty, accept.FillQty, accept.OrderStatus });
-                Price("TSLA", 240m);
+                Ui.SetPrice("TSLA", 240m);
                 Assert.True(notes.TryTake(out var fill, 5000));
                 Assert.Equal(new[] { odno, "2", "3", "3", "240.0000" }, new[] { fill.OrderNo, fill.BuySellType, fill.OrderQty, fill.FillQty, fill.FillPrice });
             }
@@ -115,7 +112,7 @@ namespace MiviVel.Tests
                     Assert.True(app.LogSays("시도 #1 — 3초 대기"), app.Log);
                     Assert.True(app.LogSays("자동 재연결 성공 (#1)", 20), app.Log);
                     Assert.True(clock.Elapsed.TotalSeconds >= 3);
-                    Assert.True(LoginTests.PriceReaches(app, "AAPL", 195m), app.Log);
+                    Trade.Tick(app, "AAPL", 195m);
                 }
                 else
                 {

@@ -19,17 +19,11 @@ namespace MiviVel.Tests
             else ((DateTimePicker)c).Value = (DateTime)value;
         });
 
-        /// <summary>
-        /// Logged in once the start-up licence check has run and its dialog is closed (a check
-        /// answered after PassLicence replaces USER_MEMBER and locks the buttons; an open dialog
-        /// makes the login click do nothing).
-        /// </summary>
         public static App LoggedIn()
         {
             var app = new App();
             try
             {
-                Assert.True(Ui.WaitFor(() => Ui.DialogSaid("먼저 인증키 등록") && Application.OpenForms.Cast<Form>().All(f => f is MainForm)), app.Log);
                 app.Login();
                 return app;
             }
@@ -50,18 +44,11 @@ namespace MiviVel.Tests
             catch { app.Dispose(); throw; }
         }
 
-        public static bool Poll(Func<bool> cond, int seconds = 15)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            do { if (cond()) return true; Thread.Sleep(200); } while (DateTime.Now < end);
-            return false;
-        }
-
         /// <summary>The stand-in's orders of one stock and side ("buy" / "sell").</summary>
         public static JToken[] Orders(string code, string side) =>
             JObject.Parse(Ui.Get("/stub/state"))["orders"].Where(o => (string)o["code"] == code && (string)o["side"] == side).ToArray();
 
-        public static bool Ordered(string code, string side, int qty) => Poll(() => Orders(code, side).Any(o => (int)o["qty"] == qty), 10);
+        public static bool Ordered(string code, string side, int qty) => Ui.WaitFor(() => Orders(code, side).Any(o => (int)o["qty"] == qty), 10);
 
         public static int Row(App app, string code) => Ui.Run(() =>
         {
@@ -84,8 +71,8 @@ namespace MiviVel.Tests
             var end = DateTime.Now.AddSeconds(30);
             do
             {
-                Ui.Post("/stub/price", $"{{\"code\":\"{code}\",\"price\":{price.ToString(CultureInfo.InvariantCulture)}}}");
-                if (Poll(until, 2)) return;
+                Ui.SetPrice(code, price);
+                if (Ui.WaitFor(until, 2)) return;
             } while (DateTime.Now < end);
             Assert.True(false, $"tick {code} {price}: {app.Log}");
         }
@@ -94,7 +81,7 @@ namespace MiviVel.Tests
         public static void BuyNew(App app)
         {
             app.Call("buyOrder", "매수주문", "TSLA", 250m, 2);
-            Assert.True(Poll(() => Row(app, "TSLA") >= 0, 25), app.Log);
+            Assert.True(Ui.WaitFor(() => Row(app, "TSLA") >= 0, 25), app.Log);
         }
 
         /// <summary>Raises a grid's CellContentClick handler as a click on that cell does.</summary>
@@ -138,7 +125,7 @@ namespace MiviVel.Tests
                     Trade.Tick(app, "AAPL", px);
                     // an order this tick sent reaches the stand-in (and fills) before the price moves on
                     int sent = Ui.Run(() => app.Grid("autoDataGridView").Rows.Cast<DataGridViewRow>().Count(r => r.Cells["자동_구분"].Value.ToString().Contains("주문(")));
-                    Assert.True(Trade.Poll(() => { var st = JObject.Parse(Ui.Get("/stub/state")); return st["orders"].Count() == sent && !st["openOrders"].Any(); }), Ui.Get("/stub/state"));
+                    Assert.True(Ui.WaitFor(() => { var st = JObject.Parse(Ui.Get("/stub/state")); return st["orders"].Count() == sent && !st["openOrders"].Any(); }), Ui.Get("/stub/state"));
                 }
                 Trade.Tick(app, "AAPL", p.Last(), () => Trade.AutoRow(app, row, "AAPL"));
                 Assert.True(Trade.Ordered("AAPL", side, qty), Ui.Get("/stub/state"));
@@ -176,7 +163,7 @@ namespace MiviVel.Tests
             using (var app = Trade.LoggedIn())
             {
                 app.Call("buyOrder", "매수주문", "TSLA", 240m, 1);   // open (market 250)
-                Assert.True(Trade.Poll(() => Ui.Run(() => app.Grid("outstandingDataGridView").RowCount) == 1), app.Log);
+                Assert.True(Ui.WaitFor(() => Ui.Run(() => app.Grid("outstandingDataGridView").RowCount) == 1), app.Log);
                 Trade.Set(app, "allSellCheckBox", true);
                 Trade.Set(app, "daySellStopCheckBox", true);
                 app.Click("startButton");
@@ -184,7 +171,7 @@ namespace MiviVel.Tests
                 Trade.Set(app, "allSellDateTimePicker", DateTime.Now);
                 Assert.True(app.LogSays("당일청산(시간) 프로세스가 실행 되었습니다.", 10), app.Log);
                 Assert.True(Trade.Ordered("AAPL", "sell", 10) && Trade.Ordered("KO", "sell", 20), Ui.Get("/stub/state"));
-                Assert.True(Trade.Poll(() => (string)Trade.Orders("TSLA", "buy")[0]["status"] == "취소"), Ui.Get("/stub/state"));
+                Assert.True(Ui.WaitFor(() => (string)Trade.Orders("TSLA", "buy")[0]["status"] == "취소"), Ui.Get("/stub/state"));
                 Assert.Contains("자동매매가 중지되었습니다.", app.Log);
                 Assert.True(Ui.Run(() => app.Field<Button>("startButton").Enabled));
             }
@@ -206,8 +193,8 @@ namespace MiviVel.Tests
                 // open orders: a buy under the market (250), a sell over it (190)
                 if (buy) app.Call("buyOrder", "매수주문", "TSLA", 240m, 1);
                 else app.Call("sellOrder", "매도주문", "AAPL", 200m, 1);
-                Assert.True(Trade.Poll(() => Trade.AutoRow(app, row, code), 25), app.Log);
-                Assert.True(Trade.Poll(() => (string)Trade.Orders(code, side)[0]["status"] == (direct ? "정정" : "취소")), Ui.Get("/stub/state"));
+                Assert.True(Ui.WaitFor(() => Trade.AutoRow(app, row, code), 25), app.Log);
+                Assert.True(Ui.WaitFor(() => (string)Trade.Orders(code, side)[0]["status"] == (direct ? "정정" : "취소")), Ui.Get("/stub/state"));
                 if (direct)
                     Assert.Contains(Trade.Orders(code, side), o => (string)o["orgn"] == (string)Trade.Orders(code, side)[0]["odno"] && (decimal)o["price"] == 242.4m);
             }

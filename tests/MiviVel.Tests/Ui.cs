@@ -99,6 +99,10 @@ namespace MiviVel.Tests
 
         public static bool DialogSaid(string text) { lock (Dialogs) return Dialogs.Any(d => d.Contains(text)); }
 
+        /// <summary>Sets a stock's price at the broker stand-in (it ticks and fills the orders it crosses).</summary>
+        public static void SetPrice(string code, decimal price) =>
+            Post("/stub/price", "{\"code\":\"" + code + "\",\"price\":" + price.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}");
+
         public static string Get(string path) => http.GetStringAsync(STUB + path).Result;
 
         public static string Post(string path, string json)
