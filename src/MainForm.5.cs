@@ -443,7 +443,9 @@ namespace MiviVel
                 }
 
                 // Re-enabled only on failure, so another login can be tried. On success the button
-                // stays off.
+                // stays off. The relay connection is closed too, so the next 한투로그인 connects
+                // again and its CONNECT_SUCCESS retries the login.
+                disconnectMango();
                 loginButton.Enabled = true;
             }
         }
@@ -453,6 +455,8 @@ namespace MiviVel
         /// </summary>
         private async void loginExchange()
         {
+            // 인증키등록 탭에 입력만 하고 저장하지 않은 값도 로그인에 쓰이도록 화면 값을 먼저 반영
+            SyncVisibleKeyValues();
             // ✨ API KEY / SECRET KEY / 계좌번호 / HTS ID 필수 검증 (한투 로그인 전에 먼저 확인)
             {
                 // Surrounding whitespace is trimmed first, so a value of only spaces counts as

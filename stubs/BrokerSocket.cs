@@ -1,6 +1,6 @@
 // Stand-in for the broker's (KIS) server, for tests and tries: the real-time socket at /kisws.
 // Subscribe / unsubscribe frames and answers, PINGPONG, HDFSCNT0 ticks (plain) and H0GSCNI0 notices
-// (AES-256-CBC with the subscription's key and iv, Base64), as /work/shared/KIS-PROTOCOL.md says.
+// (AES-256-CBC with the subscription's key and iv, Base64).
 using System.Net.WebSockets;
 using System.Security.Cryptography;
 using System.Text;

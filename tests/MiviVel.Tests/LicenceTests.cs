@@ -49,9 +49,12 @@ namespace MiviVel.Tests
             using (var app = new App())
             {
                 string token = "T" + Guid.NewGuid().ToString("N");
-                Ui.Run(() => app.Field<CheckBox>("telegramCheckBox").Checked = true);
-                app.SetField("_tokenValue", token);
-                app.SetField("_chatIdValue", "4242");
+                Ui.Run(() =>
+                {
+                    app.Field<CheckBox>("telegramCheckBox").Checked = true;
+                    app.Field<TextBox>("telegramTokenTextBox").Text = token;
+                    app.Field<TextBox>("telegramChatIdTextBox").Text = "4242";
+                });
                 app.Login();
                 app.Click("startButton");
                 Assert.True(app.Field<bool>("isTrading"));

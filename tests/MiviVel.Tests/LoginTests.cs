@@ -41,17 +41,21 @@ namespace MiviVel.Tests
         }
 
         [Fact]
-        public void Login_RefusedSecret_ShowsCodeAndMessage_LoginEnabledAgain()
+        public void Login_RefusedSecret_ShowsCodeAndMessage_RetryLogsIn()
         {
             using (var app = new App())
             {
                 app.PassLicence();
-                app.SetField("_secretKeyValue", "wrong-secret");
+                Ui.Run(() => app.Field<TextBox>("secretKeyTextBox").Text = "wrong-secret");
                 app.Click("loginButton");
                 Assert.True(Ui.WaitFor(() => Ui.DialogSaid("[-1] 유효하지 않은 AppSecret")), string.Join("|", Ui.Dialogs) + app.Log);
                 Assert.True(app.LogSays("트레이딩뷰 웹훅 수신 대기중입니다."), app.Log);
                 Assert.True(Ui.Run(() => app.Field<Button>("loginButton").Enabled));
                 Assert.False(Common.isLogin);
+                // the secret corrected in its box, 한투로그인 again logs in
+                Ui.Run(() => app.Field<TextBox>("secretKeyTextBox").Text = (string)App.Market["appSecret"]);
+                app.Click("loginButton");
+                Assert.True(app.LogSays("한투 계좌에 로그인되었습니다."), app.Log);
             }
         }
 

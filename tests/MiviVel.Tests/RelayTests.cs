@@ -81,8 +81,8 @@ namespace MiviVel.Tests
                 Ui.Run(() =>
                 {
                     app.Field<CheckBox>("telegramCheckBox").Checked = true;
-                    app.SetField("_tokenValue", "123:abc");
-                    app.SetField("_chatIdValue", chatId);
+                    app.Field<TextBox>("telegramTokenTextBox").Text = "123:abc";
+                    app.Field<TextBox>("telegramChatIdTextBox").Text = chatId;
                 });
                 string key = Trade(app);
                 Signal(key, "NASDAQ", "TSLA", "250", "open");

@@ -183,8 +183,9 @@ namespace MiviVel.Tests
             {
                 SetField("USER_MEMBER", new MemberModel { resultCode = "0000", approveKey = key, validYn = "Y" });
                 SetField("_approveKeyValue", key);
-                SetField("_apiKeyValue", (string)Market["appKey"]);
-                SetField("_secretKeyValue", (string)Market["appSecret"]);
+                Field<TextBox>("approveKeyTextBox").Text = key;
+                Field<TextBox>("apiKeyTextBox").Text = (string)Market["appKey"];
+                Field<TextBox>("secretKeyTextBox").Text = (string)Market["appSecret"];
                 Field<TextBox>("accountTextBox").Text = (string)Market["account"];
                 Field<TextBox>("htsIdTextBox").Text = (string)Market["htsId"];
                 foreach (var b in new[] { "loginButton", "requestButton", "startButton", "allSellStockButton" }) Field<Button>(b).Enabled = true;
