@@ -12,10 +12,10 @@ namespace MiviVel
         private static string Key(string ex)
         {
             if (string.IsNullOrEmpty(ex)) return "NAS";
-            ex = ex.Trim().ToUpperInvariant();
+            ex = ex.Trim().ToUpperInvariant().Replace("_DLY", "");
             if (ex.StartsWith("NASD") || ex == "NAS" || ex == "BATS" || ex == "DNAS" || ex == "BAQ") return "NAS";
             if (ex.StartsWith("NYS") || ex == "NYSE" || ex == "DNYS" || ex == "BAY") return "NYS";
-            if (ex.StartsWith("AMS") || ex == "AMEX" || ex == "AMS" || ex == "DAMS" || ex == "BAA") return "AMS";
+            if (ex.StartsWith("AMS") || ex == "AMEX" || ex == "AMS" || ex == "DAMS" || ex == "BAA" || ex == "ARCA") return "AMS";
             return "NAS";
         }
 
@@ -47,8 +47,8 @@ namespace MiviVel
         }
 
         /// <summary>
-        /// This list differs from Key: ARCA passes here yet still maps to NAS there, and a _DLY
-        /// suffix is stripped before checking.
+        /// A _DLY suffix is stripped before checking, as in Key. ARCA passes here and maps to AMS
+        /// there, where the broker lists NYSE Arca.
         /// </summary>
         public static bool IsSupported(string ex)
         {

@@ -198,26 +198,32 @@ namespace MiviVel
             // completes may get no exchange code.
             string exchCd = _rest.GetCodeExchange(stockCode);
             bool isMarketOrder = hogaGb == "03"; // 시장가
-            string resultOrderNo;
-            // orderType 3 and 4 cancel an order and 5 and 6 amend one, both against orgOrderNo.
-            // Any other value, including 1 and 2, is sent as a new order.
-            if (orderType == 3 || orderType == 4) // 매도취소/매수취소
+            string resultOrderNo = null;
+            string exceptionMsg = null;
+            try
             {
-                resultOrderNo = await _rest.CancelOrder(orgOrderNo, stockCode, exchCd, qty);
+                // orderType 3 and 4 cancel an order and 5 and 6 amend one, both against orgOrderNo.
+                // Any other value, including 1 and 2, is sent as a new order.
+                if (orderType == 3 || orderType == 4) // 매도취소/매수취소
+                {
+                    resultOrderNo = await _rest.CancelOrder(orgOrderNo, stockCode, exchCd, qty);
+                }
+                else if (orderType == 5 || orderType == 6) // 매수정정/매도정정
+                {
+                    resultOrderNo = await _rest.ReviseOrder(orgOrderNo, stockCode, exchCd, qty, price);
+                }
+                else // 신규매수/신규매도
+                {
+                    resultOrderNo = await _rest.SendOrder(orderType, stockCode, exchCd, qty, price, isMarketOrder);
+                }
             }
-            else if (orderType == 5 || orderType == 6) // 매수정정/매도정정
-            {
-                resultOrderNo = await _rest.ReviseOrder(orgOrderNo, stockCode, exchCd, qty, price);
-            }
-            else // 신규매수/신규매도
-            {
-                resultOrderNo = await _rest.SendOrder(orderType, stockCode, exchCd, qty, price, isMarketOrder);
-            }
+            // 요청 중 예외도 주문실패로 통보한다 (버려지는 Task 안에서 사라지지 않도록)
+            catch (Exception ex) { exceptionMsg = ex.Message; }
 
             // LastReturnMsg and LastReturnCode are shared fields on the REST service. Two orders
             // in flight at once can each read the other's result.
-            string apiMsg = _rest.LastReturnMsg;
-            string apiCode = _rest.LastReturnCode;
+            string apiMsg = exceptionMsg ?? _rest.LastReturnMsg;
+            string apiCode = exceptionMsg != null ? "EXCEPTION" : _rest.LastReturnCode;
 
             string resultMsg = resultOrderNo != null
                 ? $"주문성공[{resultOrderNo}]{(string.IsNullOrEmpty(apiMsg) ? "" : " " + apiMsg)}"

@@ -193,6 +193,8 @@ namespace MiviVel
             {
                 // 망고트레이딩 서버에 접속하여 접속전문을 송부
                 connectMango();
+                // 인증키가 없거나 다른 인스턴스가 쓰는 키라서 접속을 거절했으면 매매 상태로 바꾸지 않는다
+                if (_authKeyMutex == null) return;
             }
             isTrading = true;
             Common.openApi.AutoReconnectEnabled = true;
@@ -206,6 +208,10 @@ namespace MiviVel
             CommonFunction.WriteMessage(messagTextBox, "자동매매가 중지되었습니다.");
             Common.openApi.AutoReconnectEnabled = false;
             disconnectMango();
+            // 중지하면 인증키 점유도 풀어 다른 인스턴스가 쓸 수 있게 한다 (시작 시 connectMango가 다시 잡는다)
+            _authKeyMutex?.ReleaseMutex();
+            _authKeyMutex?.Dispose();
+            _authKeyMutex = null;
 
             isTrading = false;
             startButton.Enabled = true;
@@ -450,8 +456,15 @@ namespace MiviVel
                     return;
                 }
 
-                // 유효성 검증 통과 후 신호 ID 저장
-                processedSignalIds.Add(wsData.timenow);
+                // 유효성 검증 통과 후 신호 ID 확인 및 저장: 같은 신호(시각·종목·구분)가 다시 오면 주문하지 않는다
+                string signalId = wsData.timenow + "|" + wsData.ticker + "|" + wsData.action;
+                if (!string.IsNullOrEmpty(wsData.timenow) && processedSignalIds.Contains(signalId))
+                {
+                    CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
+                    CommonFunction.WriteMessage(messagTextBox, string.Format("[트레이딩뷰 주문]이미 처리된 신호입니다.\r\n[{0}]", wsData.timenow));
+                    return;
+                }
+                processedSignalIds.Add(signalId);
                 if (processedSignalIds.Count > 100)
                 {
                     var oldest = processedSignalIds.Take(50).ToList();

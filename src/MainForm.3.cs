@@ -188,9 +188,10 @@ namespace MiviVel
                     decimal 매입금액 = KV.Dec(h.frcr_pchs_amt1);
 
                     decimal rp;
-                    // A real-time price takes priority. Without one, the price API is tried. If
-                    // that fails or returns 0, the balance's own price is kept and cached, so the
-                    // next refresh skips the API call for this code.
+                    // A real-time price takes priority. Without one, the price API is tried. Its
+                    // price is cached, so the next refresh skips the API call for this code. If
+                    // that fails or returns 0, the balance's own price is kept for this refresh
+                    // only, and the next refresh tries the API again.
                     if (_lastRealPrice.TryGetValue(종목번호, out rp) && rp > 0) 현재가 = rp;
                     else
                     {
@@ -203,7 +204,7 @@ namespace MiviVel
                         }
                         catch { }
                         현재가 = got > 0 ? got : 현재가;
-                        _lastRealPrice[종목번호] = 현재가;
+                        if (got > 0) _lastRealPrice[종목번호] = 현재가;
                     }
                     // Value, profit and rate are recomputed from the chosen price and replace the
                     // API's figures. For example, 10 shares at 12.50 give 125.00. With a purchase

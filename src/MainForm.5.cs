@@ -365,7 +365,8 @@ namespace MiviVel
             // The list is replaced on each call, so a reload starts from empty.
             Common.itemInfoList = new List<ItemInfo>();
 
-            // 종목 리스트 로드 완료 이벤트
+            // 종목 리스트 로드 완료 이벤트 (다시 불려도 한 번만 등록)
+            Common.openApi.OnCodeListLoaded -= OnCodeListLoaded;
             Common.openApi.OnCodeListLoaded += OnCodeListLoaded;
 
             // ✨ KIS는 한 번의 LoadMasters()로 KOSPI/KOSDAQ/ETF 마스터를 모두 받습니다

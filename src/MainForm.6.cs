@@ -600,10 +600,9 @@ namespace MiviVel
                                                 }
                                                 else
                                                 {
-                                                    // In amount mode the setting is used as a share
-                                                    // count, unlike profit stages where it is divided by
-                                                    // price.
-                                                    매도수량 = (int)divideLossAmountNumericUpDown1.Value;
+                                                    // Amount mode: as on the profit stages, the amount
+                                                    // is divided by the current price.
+                                                    매도수량 = (int)(divideLossAmountNumericUpDown1.Value / data.현재가);
                                                 }
                                                 잔고_회수손실 = 1;
                                             }
@@ -615,7 +614,7 @@ namespace MiviVel
                                                 }
                                                 else
                                                 {
-                                                    매도수량 = (int)divideLossAmountNumericUpDown2.Value;
+                                                    매도수량 = (int)(divideLossAmountNumericUpDown2.Value / data.현재가);
                                                 }
                                                 잔고_회수손실 = 2;
                                             }
@@ -627,7 +626,7 @@ namespace MiviVel
                                                 }
                                                 else
                                                 {
-                                                    매도수량 = (int)divideLossAmountNumericUpDown3.Value;
+                                                    매도수량 = (int)(divideLossAmountNumericUpDown3.Value / data.현재가);
                                                 }
                                                 잔고_회수손실 = 3;
                                             }
@@ -639,7 +638,7 @@ namespace MiviVel
                                                 }
                                                 else
                                                 {
-                                                    매도수량 = (int)divideLossAmountNumericUpDown4.Value;
+                                                    매도수량 = (int)(divideLossAmountNumericUpDown4.Value / data.현재가);
                                                 }
                                                 잔고_회수손실 = 4;
                                             }
@@ -651,7 +650,7 @@ namespace MiviVel
                                                 }
                                                 else
                                                 {
-                                                    매도수량 = (int)divideLossAmountNumericUpDown5.Value;
+                                                    매도수량 = (int)(divideLossAmountNumericUpDown5.Value / data.현재가);
                                                 }
                                                 잔고_회수손실 = 5;
                                             }
@@ -696,12 +695,13 @@ namespace MiviVel
                                                 saveOrder();
 
                                                 int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 매도수량, 매도가격, 거래구분, "");
-                                                // Neither outcome returns here, so stop-loss and
-                                                // timed liquidation below may still fire on the same
-                                                // tick with the old sellable quantity.
+                                                // A sent order returns, as the profit stages do, so
+                                                // stop-loss and timed liquidation below do not sell
+                                                // the old sellable quantity again on the same tick.
                                                 if (result == 0)
                                                 {
                                                     insertAutoDataGridView("매도주문(분할매도손실" + 잔고_회수손실 + ")", 종목코드, 종목명, 매도가격, 매도수량);
+                                                    return;
                                                 }
                                                 else
                                                 {
@@ -770,8 +770,8 @@ namespace MiviVel
                                     if (timeCleanup)
                                     {
                                         // This sends the sellable quantity read at the start of
-                                        // the tick, which an earlier staged loss sell in the same
-                                        // tick may already have partly used.
+                                        // the tick; a staged loss sell sent on this tick has
+                                        // already returned.
                                         int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                         if (result == 0)
                                         {

@@ -508,13 +508,13 @@ namespace MiviVel
                 int canSaleQty = int.Parse(stockDataGridView["잔고_가능수량", i].Value.ToString().Replace(",", ""));
                 decimal newPrice = KV.Dec(stockDataGridView["잔고_현재가", i].Value.ToString());
 
-                // An odd quantity of 1 gives 0, so a 0-share order is still sent for that row.
+                // A quantity of 1 gives 0, and such a row is skipped below.
                 var useSaleQty = canSaleQty / 2;
                 var orderType = optionSellComboBox.Text.Substring(0, 2);
                 var sellPrice = newPrice;
                 var isEx = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value);
 
-                if (isEx == false) {
+                if (isEx == false && useSaleQty > 0) {
                     if (!"03".Equals(orderType))
                     {
                         if ("00".Equals(orderType))  // 해외 주문: 선택한 % 가감가로 지정가 주문
@@ -533,7 +533,7 @@ namespace MiviVel
                         // The remaining quantity is written back with thousands separators ("N0"),
                         // matching the format that the comma-stripping parse above expects.
                         stockDataGridView["잔고_가능수량", i].Value = (canSaleQty - useSaleQty).ToString("N0"); //매도후  - 잔여수량 
-                        insertAutoDataGridView("매도주문(" + sellType + ")", newCode, newName, sellPrice, canSaleQty);
+                        insertAutoDataGridView("매도주문(" + sellType + ")", newCode, newName, sellPrice, useSaleQty);
                     }
                     else
                     {

@@ -2079,7 +2079,7 @@ namespace MiviVel
 			// divideLossRadioButton2
 			// 
 			this.divideLossRadioButton2.AutoSize = true;
-			this.divideLossRadioButton2.Text = "수량(주)";
+			this.divideLossRadioButton2.Text = "금액($)";
 			this.divideLossRadioButton2.Name = "divideLossRadioButton2";
 			// 
 			// divideSellLabel2

@@ -678,9 +678,9 @@ namespace MiviVel
 			string stockName = openApi.GetMasterCodeName(stockCode);
 			string account = accountLabel.Text;
 			decimal price = nowPrice;
-			// orderGb is fixed to "03" here, so the percentage adjustment below never runs and the
-			// order goes out with the price as given.
-			string orderGb = "03";
+			// The order type comes from the buy combo, as in buyOrder; only type "00" gets the
+			// percentage adjustment below.
+			string orderGb = optionBuyComboBox.Text.Substring(0, 2);
 			// A zero or negative quantity sends nothing and logs nothing.
 			if (nQty <= 0)
 			{

@@ -16,9 +16,14 @@ namespace MiviVel.Tests
         static bool RelayHas(string key) => Ui.Get("/stub/relay").Contains(key);
         static string Mango(App app) => Ui.Run(() => app.Field<ToolStripStatusLabel>("mangoStatusLabel").Text);
 
-        static void Signal(string key, string exchange, string ticker, string price, string action) =>
-            Ui.Post("/relay/webhook/" + key, new JObject { ["exchange"] = exchange, ["ticker"] = ticker, ["price"] = price, ["action"] = action,
-                ["position"] = action == "open" ? "long" : "flat", ["timenow"] = DateTime.UtcNow.ToString("o") }.ToString());
+        /// <summary>Posts a webhook signal and returns its body.</summary>
+        static string Signal(string key, string exchange, string ticker, string price, string action)
+        {
+            string body = new JObject { ["exchange"] = exchange, ["ticker"] = ticker, ["price"] = price, ["action"] = action,
+                ["position"] = action == "open" ? "long" : "flat", ["timenow"] = DateTime.UtcNow.ToString("o") }.ToString();
+            Ui.Post("/relay/webhook/" + key, body);
+            return body;
+        }
 
         static JArray Orders(string code) => new JArray(JObject.Parse(Ui.Get("/stub/state"))["orders"].Where(o => (string)o["code"] == code));
 
@@ -83,6 +88,7 @@ namespace MiviVel.Tests
                     app.Field<CheckBox>("telegramCheckBox").Checked = true;
                     app.Field<TextBox>("telegramTokenTextBox").Text = "123:abc";
                     app.Field<TextBox>("telegramChatIdTextBox").Text = chatId;
+                    app.Field<CheckBox>("tradingviewCheckBox").Checked = true;   // held tickers buy again
                 });
                 string key = Trade(app);
                 Signal(key, "NASDAQ", "TSLA", "250", "open");
@@ -100,6 +106,15 @@ namespace MiviVel.Tests
                 Assert.True(Ui.WaitFor(() => Orders("AAPL").Count == 1), app.Log);
                 var sell = Orders("AAPL")[0];
                 Assert.Equal(new object[] { "sell", 10, 190m }, new object[] { (string)sell["side"], (int)sell["qty"], (decimal)sell["price"] });
+                // the exchange's daily suffix is dropped: SPY is ordered at AMEX (1,000 at 500 → 2)
+                Signal(key, "AMEX_DLY", "SPY", "500", "open");
+                Assert.True(Ui.WaitFor(() => Orders("SPY").Count == 1), app.Log);
+                // the same signal delivered twice orders once (KO held: 1,000 at 60 → 16)
+                string ko = Signal(key, "NYSE", "KO", "60", "open");
+                Assert.True(Ui.WaitFor(() => Orders("KO").Count == 1), app.Log);
+                Ui.Post("/relay/webhook/" + key, ko);
+                Assert.True(app.LogSays("이미 처리된 신호입니다."), app.Log);
+                Assert.Equal(16, (int)Orders("KO").Single()["qty"]);
             }
         }
 

@@ -18,6 +18,12 @@ namespace MiviVel.Tests
         }
 
         [Fact]
+        public void ExchangeMap_Arca_RoutesToAmex()
+        {
+            Assert.Equal(new[] { "AMEX", "AMS", "DAMS" }, new[] { ExchangeMap.ToOrderCode("ARCA"), ExchangeMap.ToPriceExcd("ARCA"), ExchangeMap.ToRtKeyPrefix("ARCA") });
+        }
+
+        [Fact]
         public void EncryptField_RoundTripsAndHidesTheValue()
         {
             string secret = "PSx7-앱키-secret/+=";

@@ -15,6 +15,7 @@ namespace MiviVel.Tests
         {
             var c = app.Field<Control>(control);
             if (c is CheckBox b) b.Checked = (bool)value;
+            else if (c is RadioButton r) r.Checked = (bool)value;
             else if (c is NumericUpDown n) n.Value = Convert.ToDecimal(value);
             else ((DateTimePicker)c).Value = (DateTime)value;
         });
@@ -30,13 +31,13 @@ namespace MiviVel.Tests
             catch { app.Dispose(); throw; }
         }
 
-        /// <summary>Logged in, the options ticked and 자동매매 시작 pressed.</summary>
+        /// <summary>Logged in, the options ticked (or "name=value" set) and 자동매매 시작 pressed.</summary>
         public static App Trading(params string[] boxes)
         {
             var app = LoggedIn();
             try
             {
-                foreach (var b in boxes) Set(app, b, true);
+                foreach (var b in boxes.Select(x => x.Split('='))) Set(app, b[0], b.Length > 1 ? (object)b[1] : true);
                 app.Click("startButton");
                 Assert.True(Ui.WaitFor(() => app.Field<Button>("stopButton").Enabled), app.Log);
                 return app;
@@ -112,6 +113,8 @@ namespace MiviVel.Tests
         [InlineData("sellTypeCheckBox3", "170,175", "매도주문(트레일링손실스탑)", "sell", 10)]
         [InlineData("divideCheckBox,divideCheckBox1", "200", "매도주문(분할매도이익1)", "sell", 2)]
         [InlineData("divideLossCheckBox,divideLossCheckBox1", "170", "매도주문(분할매도손실1)", "sell", 2)]
+        [InlineData("divideLossCheckBox,divideLossCheckBox1,divideLossRadioButton2,divideLossAmountNumericUpDown1=700", "170", "매도주문(분할매도손실1)", "sell", 4)]
+        [InlineData("divideLossCheckBox,divideLossCheckBox1,stopLossCheckBox", "170,169", "매도주문(손실제한)", "sell", 8)]
         [InlineData("autoBuyAllCheckBox,waterCheckBox,waterCheckBox1", "170", "매수주문(-3%분할)", "buy", 10)]
         [InlineData("fireCheckBox,fireCheckBox1", "200", "매수주문(3%분할)", "buy", 4)]
         [InlineData("autoBuyAllCheckBox,waterCheckBox,waterCheckBox1,waterResetBuyCheckBox", "170,181", "매도주문(분할매수이익실현)", "sell", 20)]
