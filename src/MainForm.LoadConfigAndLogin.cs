@@ -1,18 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Concurrent;
 using System.Windows.Forms;
-using System.Net.Http;
-using Newtonsoft.Json;
-using System.Dynamic;
-using System.Linq;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
-using System.Net.WebSockets;
 using System.Globalization;
-using System.Linq.Expressions;
-using System.Net.NetworkInformation;
-using System.Net.Http.Headers;
-using System.IO.Compression;
 
 namespace MiviVel
 {

@@ -1,14 +1,6 @@
 using System;
 using System.Drawing;
-using System.IO.Compression;
-using System.IO.Ports;
-using System.Management;
-using System.Net.Sockets;
 using System.Windows.Forms;
-using System.Net.Http;
-using System.Net.WebSockets;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace MiviVel
 {

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Concurrent;
-using System.Management;
 using System.Windows.Forms;
 
 using Newtonsoft.Json;

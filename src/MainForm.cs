@@ -1,12 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Net.Http;
-using System.Security.Cryptography;
-using System.Threading;
 using System.Windows.Forms;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace MiviVel
 {
