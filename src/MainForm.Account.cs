@@ -28,7 +28,7 @@ namespace MiviVel
                     // other type the current price is sent as it is.
                     orderPrice = hogaPrice.ApplyPercent(orderPrice, buyHogaNumericUpDown.Value, true, stockCode);
                 }
-                nRet = openApi.SendOrder("주식주문", DISPALY_NUM, AccNo, 1, stockCode, nQty, orderPrice, hogaType, "");
+                nRet = openApi.SendOrder("주식주문", DISPLAY_NUM, AccNo, 1, stockCode, nQty, orderPrice, hogaType, "");
                 if (nRet == 0)
                 {
                     insertAutoDataGridView(orderType, stockCode, itemName, orderPrice, nQty);
@@ -68,7 +68,7 @@ namespace MiviVel
                     // Only type "00" gets the adjusted price.
                     orderPrice = hogaPrice.ApplyPercent(orderPrice, sellHogaNumericUpDown.Value, false, stockCode);
                 }
-                nRet = openApi.SendOrder("매도주문", DISPALY_NUM, AccNo, 2, stockCode, nQty, orderPrice, hogaType, "");
+                nRet = openApi.SendOrder("매도주문", DISPLAY_NUM, AccNo, 2, stockCode, nQty, orderPrice, hogaType, "");
                 if (nRet == 0)
                 {
                     for (int i = 0; i < stockDataGridView.RowCount; i++)
@@ -217,7 +217,7 @@ namespace MiviVel
 
                     decimal 주문수수료 = 0, 매도거래세 = 0;
                     string 구분 = "신규매수"; string 트리거횟수 = "0", 목표수익율 = "0", 스탑기준율 = "0", 목표수익율손실 = "0", 스탑기준율손실 = "0";
-                    string kvv = "", lpp = ""; bool bMolip = false; string 분할매수횟수 = "0", 분할매수횟수이익 = "0", 트레이딩뷰매수횟수 = "0", 분할매도횟수손실 = "0", 분할매도횟수 = "0";
+                    string 매도보류 = "", 강제청산 = ""; bool 매도제외 = false; string 분할매수횟수 = "0", 분할매수횟수이익 = "0", 트레이딩뷰매수횟수 = "0", 분할매도횟수손실 = "0", 분할매도횟수 = "0";
                     // Saved entries with no account are assigned to the current account. This lets
                     // them match below and be replaced when saveOrder rewrites this account.
                     for (int k = 0; k < Common.orderList.Count; k++) { var tgt = Common.orderList[k]; if (string.IsNullOrEmpty(tgt.계좌)) tgt.계좌 = 계좌; }
@@ -225,7 +225,7 @@ namespace MiviVel
                     if (dm != null)
                     {
                         구분 = dm.구분; 분할매수횟수 = dm.분할매수횟수; 트레이딩뷰매수횟수 = dm.트레이딩뷰매수횟수; 분할매도횟수손실 = dm.분할매도횟수손실; 분할매도횟수 = dm.분할매도횟수; 목표수익율 = dm.목표수익율; 스탑기준율 = dm.스탑기준율; 목표수익율손실 = dm.목표수익율손실; 스탑기준율손실 = dm.스탑기준율손실;
-                        kvv = dm.매도보류; lpp = dm.강제청산; bMolip = dm.매도제외;
+                        매도보류 = dm.매도보류; 강제청산 = dm.강제청산; 매도제외 = dm.매도제외;
                         분할매수횟수이익 = dm.분할매수횟수이익;
                     }
 
@@ -234,10 +234,10 @@ namespace MiviVel
                     // configured minutes, or "-" when the option is off.
                     if (!isAccountFirst)
                     {
-                        if (string.IsNullOrEmpty(kvv)) kvv = delaySellCheckBox.Checked ? DateTime.Now.AddMinutes((double)delaySellNumericUpDown.Value).ToString("yyyy-MM-dd HH:mm:ss") : "-";
-                        if (string.IsNullOrEmpty(lpp)) lpp = timeSellCheckBox.Checked ? DateTime.Now.AddMinutes((double)timeSellNumericUpDown.Value).ToString("yyyy-MM-dd HH:mm:ss") : "-";
+                        if (string.IsNullOrEmpty(매도보류)) 매도보류 = delaySellCheckBox.Checked ? DateTime.Now.AddMinutes((double)delaySellNumericUpDown.Value).ToString("yyyy-MM-dd HH:mm:ss") : "-";
+                        if (string.IsNullOrEmpty(강제청산)) 강제청산 = timeSellCheckBox.Checked ? DateTime.Now.AddMinutes((double)timeSellNumericUpDown.Value).ToString("yyyy-MM-dd HH:mm:ss") : "-";
                     }
-                    else { kvv = "-"; lpp = "-"; }
+                    else { 매도보류 = "-"; 강제청산 = "-"; }
 
                     int nRow = stockDataGridView.Rows.Count;
                     // Each row is added at the current row count, so nRow is the index of the new
@@ -258,8 +258,8 @@ namespace MiviVel
                     stockDataGridView["잔고_평가금액", nRow].Value = KV.FmtPrice(평가금액);
                     stockDataGridView["잔고_매입금액", nRow].Value = KV.FmtPrice(매입금액);
                     stockDataGridView["잔고_수수료합", nRow].Value = KV.FmtPrice(주문수수료); stockDataGridView["잔고_세금", nRow].Value = KV.FmtPrice(매도거래세);
-                    stockDataGridView["잔고_매도보류", nRow].Value = kvv; stockDataGridView["잔고_강제청산", nRow].Value = lpp;
-                    stockDataGridView["잔고_매도제외", nRow].Value = bMolip; stockDataGridView["잔고_트레이딩뷰매수횟수", nRow].Value = 트레이딩뷰매수횟수;
+                    stockDataGridView["잔고_매도보류", nRow].Value = 매도보류; stockDataGridView["잔고_강제청산", nRow].Value = 강제청산;
+                    stockDataGridView["잔고_매도제외", nRow].Value = 매도제외; stockDataGridView["잔고_트레이딩뷰매수횟수", nRow].Value = 트레이딩뷰매수횟수;
                     stockDataGridView["잔고_분할매도횟수", nRow].Value = 분할매도횟수; stockDataGridView["잔고_분할매수횟수이익", nRow].Value = 분할매수횟수이익;
                     stockDataGridView["잔고_분할매도횟수손실", nRow].Value = 분할매도횟수손실; stockDataGridView["잔고_분할매수횟수", nRow].Value = 분할매수횟수;
                     if (평가손익금액 > 0) stockDataGridView["잔고_평가손익", nRow].Style.ForeColor = Color.Red;
@@ -377,10 +377,10 @@ namespace MiviVel
                 string gubun = stockDataGridView["잔고_구분", i].Value.ToString(); string stockCode = stockDataGridView["잔고_종목코드", i].Value.ToString();
                 string depCnt = stockDataGridView["잔고_분할매수횟수", i].Value.ToString(); string tar = stockDataGridView["잔고_목표수익율", i].Value.ToString();
                 string stop = stockDataGridView["잔고_스탑기준율", i].Value.ToString(); string quantity = stockDataGridView["잔고_보유수량", i].Value?.ToString() ?? "";
-                string kv = stockDataGridView["잔고_매도보류", i].Value?.ToString() ?? ""; string lp = stockDataGridView["잔고_강제청산", i].Value?.ToString() ?? "";
+                string holdUntil = stockDataGridView["잔고_매도보류", i].Value?.ToString() ?? ""; string liquidateAt = stockDataGridView["잔고_강제청산", i].Value?.ToString() ?? "";
                 bool bLock = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value); string splitTar = stockDataGridView["잔고_분할매수횟수이익", i].Value.ToString();
                 // Quantity is saved without thousands separators.
-                if (!string.IsNullOrEmpty(quantity)) quantity = quantity.Replace(",", ""); string tvCnt = stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value.ToString(); string divLc = stockDataGridView["잔고_분할매도횟수손실", i].Value.ToString(); string divSellCnt = stockDataGridView["잔고_분할매도횟수", i].Value.ToString(); string tarLc = stockDataGridView["잔고_목표수익율손실", i].Value.ToString(); string stopLc = stockDataGridView["잔고_스탑기준율손실", i].Value.ToString(); var order = new OrderModel(account, gubun, stockCode, depCnt, tar, stop, quantity, kv, lp, bLock, splitTar, tvCnt, divLc, divSellCnt, tarLc, stopLc);
+                if (!string.IsNullOrEmpty(quantity)) quantity = quantity.Replace(",", ""); string tvCnt = stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value.ToString(); string divLc = stockDataGridView["잔고_분할매도횟수손실", i].Value.ToString(); string divSellCnt = stockDataGridView["잔고_분할매도횟수", i].Value.ToString(); string tarLc = stockDataGridView["잔고_목표수익율손실", i].Value.ToString(); string stopLc = stockDataGridView["잔고_스탑기준율손실", i].Value.ToString(); var order = new OrderModel(account, gubun, stockCode, depCnt, tar, stop, quantity, holdUntil, liquidateAt, bLock, splitTar, tvCnt, divLc, divSellCnt, tarLc, stopLc);
                 Common.orderList.Add(order);
             }
             string text = JsonConvert.SerializeObject(Common.orderList); CommonFunction.WriteFile(Constants.ORDER_FILE_PATH, text);

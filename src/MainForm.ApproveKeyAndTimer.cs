@@ -480,8 +480,8 @@ namespace MiviVel
 				_authCheckCounter = 0;
 				checkApproveKey();
 			}
-			string hToM = allSellDateTimePicker.Value.ToString("HH") + allSellDateTimePicker.Value.ToString("mm");
-			string cToM = DateTime.Now.ToString("HHmm");
+			string allSellTime = allSellDateTimePicker.Value.ToString("HH") + allSellDateTimePicker.Value.ToString("mm");
+			string nowTime = DateTime.Now.ToString("HHmm");
 			daySellStop();
 			// Account refresh runs only on seconds divisible by 3, and then only if a refresh was
 			// requested or at least 20 seconds have passed since the last one. If a tick skips a
@@ -494,7 +494,7 @@ namespace MiviVel
 			// isAllSell is cleared before selling, so the HH:mm match fires the liquidation only
 			// once, even though the minute spans many ticks. Something else has to set it back to
 			// true before the next day.
-			if (allSellCheckBox.Checked && hToM.Equals(cToM) && isTrading && isAllSell)
+			if (allSellCheckBox.Checked && allSellTime.Equals(nowTime) && isTrading && isAllSell)
 			{
 				isAllSell = false;
 				allSellStock("당일청산");
@@ -564,7 +564,7 @@ namespace MiviVel
 								// Order type 5 corrects a buy order using the original order
 								// number. Its return code is not checked, so the row is logged and
 								// removed even if sending fails.
-								openApi.SendOrder("주식주문", DISPALY_NUM, account, 5, stockCode, int.Parse(stockQty), price, "00", orgOrderNo);
+								openApi.SendOrder("주식주문", DISPLAY_NUM, account, 5, stockCode, int.Parse(stockQty), price, "00", orgOrderNo);
 								insertAutoDataGridView("매수정정", stockCode, stockName, price, int.Parse(stockQty));
 								// The row is removed and the method returns right away. Continuing
 								// the loop after RemoveAt would shift the indices and skip or
@@ -578,7 +578,7 @@ namespace MiviVel
 							_cancelRequested[orgOrderNo] = DateTime.Now;
 							// Order type 3 cancels a buy order. The unfilled quantity and price 0 are
 							// passed with the original order number that identifies what to cancel.
-							int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 3, stockCode, int.Parse(stockQty), 0m, "00", orgOrderNo);
+							int returnCode = openApi.SendOrder("주식주문", DISPLAY_NUM, account, 3, stockCode, int.Parse(stockQty), 0m, "00", orgOrderNo);
 							if (returnCode == 0)
 							{
 								CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
@@ -625,7 +625,7 @@ namespace MiviVel
 							decimal price = hogaPrice.ApplyPercent(limitPrice, sellReorderGainNumericUpDown.Value, isBuy: false, stockCode);
 							// Order type 6 corrects a sell order. Like the buy correction, it is
 							// logged and removed whatever SendOrder returns.
-							openApi.SendOrder("주식주문", DISPALY_NUM, account, 6, stockCode, int.Parse(stockQty), price, "00", orgOrderNo);
+							openApi.SendOrder("주식주문", DISPLAY_NUM, account, 6, stockCode, int.Parse(stockQty), price, "00", orgOrderNo);
 							insertAutoDataGridView("매도정정", stockCode, stockName, price, int.Parse(stockQty));
 							outstandingDataGridView.Rows.RemoveAt(i);
 							return;
@@ -636,7 +636,7 @@ namespace MiviVel
 						_cancelRequested[orgOrderNo] = DateTime.Now;
 						// Order type 4 cancels a sell order. Unlike the buy cancel, buyItemList is
 						// left untouched.
-						int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 4, stockCode, int.Parse(stockQty), 0m, "00", orgOrderNo);
+						int returnCode = openApi.SendOrder("주식주문", DISPLAY_NUM, account, 4, stockCode, int.Parse(stockQty), 0m, "00", orgOrderNo);
 						if (returnCode == 0)
 						{
 							CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
@@ -680,7 +680,7 @@ namespace MiviVel
 			{
 				price = hogaPrice.ApplyPercent(price, buyHogaNumericUpDown.Value, isBuy: true, stockCode);
 			}
-			int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, account, 1, stockCode, nQty, price, orderGb, "");
+			int returnCode = openApi.SendOrder("주식주문", DISPLAY_NUM, account, 1, stockCode, nQty, price, orderGb, "");
 			if (returnCode == 0)
 			{
 				insertAutoDataGridView("당일매수", stockCode, stockName, price, nQty);

@@ -704,7 +704,7 @@ namespace MiviVel
 			this.outstandingDataGridView.RowHeadersVisible = false;
 			this.outstandingDataGridView.ReadOnly = true;
 			this.outstandingDataGridView.Name = "outstandingDataGridView";
-			this.outstandingDataGridView.CellContentClick += new DataGridViewCellEventHandler(this.dataGridView1_CellContentClick);
+			this.outstandingDataGridView.CellContentClick += new DataGridViewCellEventHandler(this.outstandingDataGridView_CellContentClick);
 			// 
 			// tabControl2
 			// 

@@ -8,7 +8,7 @@ namespace MiviVel
 {
     public partial class MainForm : Form
     {
-        private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void outstandingDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             // 미체결 주문취소 버튼: 그 주문만 미체결수량 전부 취소
             if (e.RowIndex < 0 || outstandingDataGridView.Columns[e.ColumnIndex].Name != "미체결_주문취소") return;
@@ -20,7 +20,7 @@ namespace MiviVel
             int stockQty = int.Parse(outstandingDataGridView["미체결_미체결수량", i].Value.ToString().Replace(",", ""));
             decimal limitPrice = KV.Dec(outstandingDataGridView["미체결_주문가격", i].Value.ToString());
             string orgOrderNo = outstandingDataGridView["미체결_주문번호", i].Value.ToString();
-            int returnCode = openApi.SendOrder("주식주문", DISPALY_NUM, accountLabel.Text, isBuy ? 3 : 4, stockCode, stockQty, 0m, "00", orgOrderNo);
+            int returnCode = openApi.SendOrder("주식주문", DISPLAY_NUM, accountLabel.Text, isBuy ? 3 : 4, stockCode, stockQty, 0m, "00", orgOrderNo);
             CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
             CommonFunction.WriteMessage(messagTextBox, gubun + "주문 취소가 " + (returnCode == 0 ? "성공하였습니다..." : "실패하였습니다..."));
             CommonFunction.WriteMessage(messagTextBox, "[" + gubun + "취소요청][" + stockCode + "][" + stockName + "]");
@@ -374,7 +374,7 @@ namespace MiviVel
         /// </summary>
         private void allSellStock(string sellType)
         {
-            int disConnectCount = 0;
+            int sentCount = 0;
             for (int i = 0; i < stockDataGridView.RowCount; i++)
             {
                 string accNo = accountLabel.Text;
@@ -392,9 +392,9 @@ namespace MiviVel
                 // The first two characters of the combo text are taken as the order type code. The
                 // text must be at least two characters long, or Substring throws.
                 var orderType = optionSellComboBox.Text.Substring(0, 2);
-                var isEx = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value);
+                var isExcluded = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value);
 
-                if (isEx == false) {
+                if (isExcluded == false) {
                     if ("전체종목매도".Equals(sellType))
                     {
                         // The percentage is applied with truncation. With 7 shares available at
@@ -416,15 +416,15 @@ namespace MiviVel
                     // Pacing: after every fifth order sent, an extra 1.2 s pause is added before
                     // the next one. This is on top of the 1 s pause after each order, so the sixth
                     // order waits 2.2 s in total.
-                    if (disConnectCount % 5 == 0 && disConnectCount != 0)
+                    if (sentCount % 5 == 0 && sentCount != 0)
                     {
                         System.Threading.Thread.Sleep(1200);
                     }
 
                     // Only rows that reach this point add to the pacing counter. Excluded rows
                     // neither count nor sleep.
-                    int sendReturn = openApi.SendOrder("매도주문", DISPALY_NUM, accNo, 2, newCode, canSaleQty, newPrice, orderType, "");
-                    disConnectCount++;
+                    int sendReturn = openApi.SendOrder("매도주문", DISPLAY_NUM, accNo, 2, newCode, canSaleQty, newPrice, orderType, "");
+                    sentCount++;
                     if (sendReturn == 0)
                     {
                         // The available quantity is set to 0 right away, so a repeated sell in the
@@ -471,7 +471,7 @@ namespace MiviVel
 
                         // A cancel request passes the unfilled quantity, price zero and the original
                         // order number. The "00" type is fixed here and does not follow the combo box.
-                        int sendReturn = openApi.SendOrder("주식주문", DISPALY_NUM, accNo, 3, newCode, int.Parse(outstandingQty), Decimal.Zero, "00", orgOrderNo);
+                        int sendReturn = openApi.SendOrder("주식주문", DISPLAY_NUM, accNo, 3, newCode, int.Parse(outstandingQty), Decimal.Zero, "00", orgOrderNo);
                         if (sendReturn == 0)
                         {
                             CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
@@ -497,7 +497,7 @@ namespace MiviVel
         /// </summary>
         private void halfSellStock(string sellType)
         {
-            int disConnectCount = 0;
+            int sentCount = 0;
             for (int i = 0; i < stockDataGridView.RowCount; i++)
             {
                 string accNo = accountLabel.Text;
@@ -510,22 +510,22 @@ namespace MiviVel
                 var useSaleQty = canSaleQty / 2;
                 var orderType = optionSellComboBox.Text.Substring(0, 2);
                 var sellPrice = newPrice;
-                var isEx = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value);
+                var isExcluded = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value);
 
-                if (isEx == false && useSaleQty > 0) {
+                if (isExcluded == false && useSaleQty > 0) {
                     if (!"03".Equals(orderType))
                     {
                         if ("00".Equals(orderType))  // 해외 주문: 선택한 % 가감가로 지정가 주문
                             sellPrice = hogaPrice.ApplyPercent(sellPrice, sellHogaNumericUpDown.Value, false, newCode);
                     }
 
-                    if (disConnectCount % 5 == 0 && disConnectCount != 0)
+                    if (sentCount % 5 == 0 && sentCount != 0)
                     {
                         System.Threading.Thread.Sleep(1200);
                     }
 
-                    int sendReturn = openApi.SendOrder("매도주문", DISPALY_NUM, accNo, 2, newCode, useSaleQty, sellPrice, orderType, "");
-                    disConnectCount++;
+                    int sendReturn = openApi.SendOrder("매도주문", DISPLAY_NUM, accNo, 2, newCode, useSaleQty, sellPrice, orderType, "");
+                    sentCount++;
                     if (sendReturn == 0)
                     {
                         // The remaining quantity is written back with thousands separators ("N0"),

@@ -423,13 +423,13 @@ namespace MiviVel
                 Common.isLogin = false;
 
                 // ✨ 한투 로그인 실패 코드/사유 표시
-                var _msg = !string.IsNullOrEmpty(e.ReturnMsg) ? e.ReturnMsg : "한투 로그인 중 오류가 발생하였습니다.";
-                var _full = "[" + e.ReturnCode + "] " + _msg;
+                var reason = !string.IsNullOrEmpty(e.ReturnMsg) ? e.ReturnMsg : "한투 로그인 중 오류가 발생하였습니다.";
+                var message = "[" + e.ReturnCode + "] " + reason;
 
-                CommonFunction.WriteMessage(messagTextBox, "로그인 실패 : " + _full);
+                CommonFunction.WriteMessage(messagTextBox, "로그인 실패 : " + message);
                 using (new CenterWinDialog(this))
                 {
-                    MessageBox.Show(_full, "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
 
                 // Re-enabled only on failure, so another login can be tried. On success the button
@@ -452,15 +452,15 @@ namespace MiviVel
                 // Surrounding whitespace is trimmed first, so a value of only spaces counts as
                 // missing. Only the first missing field is reported, in the order API KEY, SECRET
                 // KEY, account number, HTS ID.
-                string apiKeyEmpty = (_apiKeyValue ?? "").Trim();
-                string secretKeyEmpty = (_secretKeyValue ?? "").Trim();
-                string accEmpty = (_accountValue ?? "").Trim();
-                string htsEmpty = (_htsIdValue ?? "").Trim();
-                string _missing = string.IsNullOrEmpty(apiKeyEmpty) ? "API KEY"
-                    : (string.IsNullOrEmpty(secretKeyEmpty) ? "SECRET KEY"
-                    : (string.IsNullOrEmpty(accEmpty) ? "계좌번호"
-                    : (string.IsNullOrEmpty(htsEmpty) ? "HTS ID" : null)));
-                if (_missing != null)
+                string apiKey = (_apiKeyValue ?? "").Trim();
+                string secretKey = (_secretKeyValue ?? "").Trim();
+                string account = (_accountValue ?? "").Trim();
+                string htsId = (_htsIdValue ?? "").Trim();
+                string missing = string.IsNullOrEmpty(apiKey) ? "API KEY"
+                    : (string.IsNullOrEmpty(secretKey) ? "SECRET KEY"
+                    : (string.IsNullOrEmpty(account) ? "계좌번호"
+                    : (string.IsNullOrEmpty(htsId) ? "HTS ID" : null)));
+                if (missing != null)
                 {
                     // Auto start is cleared whenever a required value is missing.
                     this.autoStartCheckBox.Checked = false;
@@ -468,7 +468,7 @@ namespace MiviVel
                     // message box shows.
                     this.BeginInvoke(new Action(delegate
                     {
-                        MessageBox.Show(this, $"한국투자증권 \'{_missing}\' 값을 입력하셔야 합니다.\r\n[인증키등록] 탭에서 입력 후 다시 시도해 주세요.", "입력값 확인", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(this, $"한국투자증권 \'{missing}\' 값을 입력하셔야 합니다.\r\n[인증키등록] 탭에서 입력 후 다시 시도해 주세요.", "입력값 확인", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         // Any error while switching tabs is ignored, and the warning has already
                         // been shown.
                         try { this.tabControl3.SelectedTab = this.인증키등록; } catch { }
@@ -525,12 +525,11 @@ namespace MiviVel
                         string buySell = "";
                         string orderState = data.OrderStatus;
                         string orderQtyStr = data.OrderQty;
-                        string conQtyStr = data.RemainQty;
-                        string conPriceStr = data.FillPrice;
+                        string fillPriceStr = data.FillPrice;
                         // An empty fill price is treated as "0", so KV.Dec gets a numeric string.
-                        if (string.IsNullOrEmpty(conPriceStr)) conPriceStr = "0";
-                        decimal conPrice = KV.Dec(conPriceStr);
-                        string conclutionQty = data.FillQty;
+                        if (string.IsNullOrEmpty(fillPriceStr)) fillPriceStr = "0";
+                        decimal fillPrice = KV.Dec(fillPriceStr);
+                        string fillQtyStr = data.FillQty;
 
                         // "1" maps to sell and "2" to buy. Any other value leaves buySell empty,
                         // so the grid row reads only "체결".
@@ -539,12 +538,12 @@ namespace MiviVel
 
                         // An empty fill quantity means the notification is not a fill, so the
                         // order status is checked instead.
-                        if (conclutionQty.Length > 0)
+                        if (fillQtyStr.Length > 0)
                         {
                             // 전량 체결 완료
-                            if (conclutionQty.Equals(orderQtyStr))
+                            if (fillQtyStr.Equals(orderQtyStr))
                             {
-                                insertAutoDataGridView(buySell + "체결", code, name, conPrice, Int32.Parse(conclutionQty));
+                                insertAutoDataGridView(buySell + "체결", code, name, fillPrice, Int32.Parse(fillQtyStr));
 
                                 removeBuyItemList(code, name);
 

@@ -28,7 +28,7 @@ namespace MiviVel
                 string code = stockDataGridView["잔고_종목코드", i].Value?.ToString();
                 if (!string.IsNullOrEmpty(code) && !codes.Contains(code)) codes.Add(code);
             }
-            openApi.SetRealReg(DISPALY_NUM, string.Join(";", codes), "", "1");
+            openApi.SetRealReg(DISPLAY_NUM, string.Join(";", codes), "", "1");
         }
     }
 }

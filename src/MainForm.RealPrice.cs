@@ -176,7 +176,7 @@ namespace MiviVel
                                         // the whole sellable quantity is sold.
                                         if (잔고_수익률 > stopProfitRate)
                                         {
-                                            int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                            int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                             if (result == 0)
                                             {
                                                 // The row is zeroed only after the order is
@@ -260,7 +260,7 @@ namespace MiviVel
                                         // negative for the stop to sit under the peak.
                                         if (잔고_수익률 < stopProfitRate)
                                         {
-                                            int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                            int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                             if (result == 0)
                                             {
                                                 stockDataGridView["잔고_가능수량", i].Value = "0";
@@ -316,7 +316,7 @@ namespace MiviVel
                                     // once the return reaches the threshold.
                                     if (잔고_수익률 >= takeProfitP)
                                     {
-                                        int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                        int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                         if (result == 0)
                                         {
                                             stockDataGridView["잔고_가능수량", i].Value = "0";
@@ -340,7 +340,7 @@ namespace MiviVel
 
                                     if (잔고_수익률 >= waterResetBuyProfit)
                                     {
-                                        int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                        int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                         if (result == 0)
                                         {
                                             stockDataGridView["잔고_가능수량", i].Value = "0";
@@ -382,7 +382,7 @@ namespace MiviVel
                                         stockDataGridView["잔고_가능수량", i].Value = "0";
                                         insertAutoDataGridView("매도주문(분할매도이익실현)", 종목코드, 종목명, 매도가격, 잔고_가능수량);
 
-                                        int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                        int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                         if (result == 0)
                                         {
                                             // After success this breaks out of the row loop,
@@ -528,7 +528,7 @@ namespace MiviVel
                                                 }
                                                 saveOrder();
 
-                                                int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 매도수량, 매도가격, 거래구분, "");
+                                                int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 매도수량, 매도가격, 거래구분, "");
                                                 if (result == 0)
                                                 {
                                                     // The status was just written as "매도이익", so this
@@ -686,7 +686,7 @@ namespace MiviVel
                                                 }
                                                 saveOrder();
 
-                                                int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 매도수량, 매도가격, 거래구분, "");
+                                                int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 매도수량, 매도가격, 거래구분, "");
                                                 // A sent order returns, as the profit stages do, so
                                                 // stop-loss and timed liquidation below do not sell
                                                 // the old sellable quantity again on the same tick.
@@ -716,7 +716,7 @@ namespace MiviVel
                                     // may still try.
                                     if (잔고_수익률 <= stopLossP)
                                     {
-                                        int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                        int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                         if (result == 0)
                                         {
                                             stockDataGridView["잔고_가능수량", i].Value = "0";
@@ -764,7 +764,7 @@ namespace MiviVel
                                         // This sends the sellable quantity read at the start of
                                         // the tick; a staged loss sell sent on this tick has
                                         // already returned.
-                                        int result = openApi.SendOrder("매도주문", DISPALY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
+                                        int result = openApi.SendOrder("매도주문", DISPLAY_NUM, 계좌번호, 2, 종목코드, 잔고_가능수량, 매도가격, 거래구분, "");
                                         if (result == 0)
                                         {
                                             stockDataGridView["잔고_가능수량", i].Value = "0";
@@ -879,7 +879,7 @@ namespace MiviVel
                                         }
                                     }
 
-                                    int result = openApi.SendOrder("주식주문", DISPALY_NUM, 계좌번호, 1, 종목코드, 매수수량, 매수가격, 거래구분, "");
+                                    int result = openApi.SendOrder("주식주문", DISPLAY_NUM, 계좌번호, 1, 종목코드, 매수수량, 매수가격, 거래구분, "");
                                     if (result == 0)
                                     {
                                         // Only an accepted order raises the stage count, so a
@@ -993,7 +993,7 @@ namespace MiviVel
                                         }
                                     }
 
-                                    int result = openApi.SendOrder("주식주문", DISPALY_NUM, 계좌번호, 1, 종목코드, 매수수량, 매수가격, 거래구분, "");
+                                    int result = openApi.SendOrder("주식주문", DISPLAY_NUM, 계좌번호, 1, 종목코드, 매수수량, 매수가격, 거래구분, "");
                                     if (result == 0)
                                     {
                                         잔고_분할매수횟수이익++;

@@ -101,7 +101,7 @@ namespace MiviVel
 
             CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
             CommonFunction.WriteMessage(messagTextBox, "자동매매 프로그램이 실행되었습니다.");
-            CommonFunction.WriteMessage(messagTextBox, "[화면번호]" + DISPALY_NUM);
+            CommonFunction.WriteMessage(messagTextBox, "[화면번호]" + DISPLAY_NUM);
             CommonFunction.WriteMessage(messagTextBox, "-------------------------------------------");
             CommonFunction.WriteMessage(messagTextBox, "1. 한투로그인을 클릭합니다.");
             CommonFunction.WriteMessage(messagTextBox, "2. 자동매매 주문설정 항목들을 셋팅 합니다.");
@@ -123,11 +123,11 @@ namespace MiviVel
             sendTelegramMessage("자동매매 프로그램이 실행되었습니다.");
         }
 
-        private string DISPALY_NUM = "1001";
-        private string DISPALY_NUM_COND = "3001";
+        private string DISPLAY_NUM = "1001";
+        private string DISPLAY_NUM_COND = "3001";
         private bool isFirstAuto = true;
 
-        DefaultValue defaulValue = new DefaultValue();
+        DefaultValue defaultValue = new DefaultValue();
         HogaPrice hogaPrice = new HogaPrice();
         ConfigModel configModel = new ConfigModel();
         List<ItemInfo> buyItemList = new List<ItemInfo>();

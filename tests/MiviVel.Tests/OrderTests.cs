@@ -84,7 +84,7 @@ namespace MiviVel.Tests
                 var grid = app.Grid("outstandingDataGridView");
                 Assert.True(Ui.WaitFor(() => Ui.Run(() => grid.RowCount) == 2, 25), app.Log);
                 int r = Ui.Run(() => grid.Rows.Cast<DataGridViewRow>().First(x => "TSLA".Equals(x.Cells["미체결_종목코드"].Value)).Index);
-                Trade.ClickCell(app, "dataGridView1_CellContentClick", "outstandingDataGridView", "미체결_주문취소", r);
+                Trade.ClickCell(app, "outstandingDataGridView_CellContentClick", "outstandingDataGridView", "미체결_주문취소", r);
                 Assert.Equal("NVDA", Ui.Run(() => grid.RowCount == 1 ? grid["미체결_종목코드", 0].Value : null));
                 Assert.True(Ui.WaitFor(() => (string)Trade.Orders("TSLA", "buy")[0]["status"] == "취소"), Ui.Get("/stub/state"));
                 Assert.Equal("미체결", (string)Trade.Orders("NVDA", "buy")[0]["status"]);
