@@ -380,7 +380,8 @@ namespace MiviVel
                 string holdUntil = stockDataGridView["잔고_매도보류", i].Value?.ToString() ?? ""; string liquidateAt = stockDataGridView["잔고_강제청산", i].Value?.ToString() ?? "";
                 bool bLock = Convert.ToBoolean(stockDataGridView["잔고_매도제외", i].Value); string splitTar = stockDataGridView["잔고_분할매수횟수이익", i].Value.ToString();
                 // Quantity is saved without thousands separators.
-                if (!string.IsNullOrEmpty(quantity)) quantity = quantity.Replace(",", ""); string tvCnt = stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value.ToString(); string divLc = stockDataGridView["잔고_분할매도횟수손실", i].Value.ToString(); string divSellCnt = stockDataGridView["잔고_분할매도횟수", i].Value.ToString(); string tarLc = stockDataGridView["잔고_목표수익율손실", i].Value.ToString(); string stopLc = stockDataGridView["잔고_스탑기준율손실", i].Value.ToString(); var order = new OrderModel(account, gubun, stockCode, depCnt, tar, stop, quantity, holdUntil, liquidateAt, bLock, splitTar, tvCnt, divLc, divSellCnt, tarLc, stopLc);
+                if (!string.IsNullOrEmpty(quantity)) quantity = quantity.Replace(",", "");
+                string tvCnt = stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value.ToString(); string divLc = stockDataGridView["잔고_분할매도횟수손실", i].Value.ToString(); string divSellCnt = stockDataGridView["잔고_분할매도횟수", i].Value.ToString(); string tarLc = stockDataGridView["잔고_목표수익율손실", i].Value.ToString(); string stopLc = stockDataGridView["잔고_스탑기준율손실", i].Value.ToString(); var order = new OrderModel(account, gubun, stockCode, depCnt, tar, stop, quantity, holdUntil, liquidateAt, bLock, splitTar, tvCnt, divLc, divSellCnt, tarLc, stopLc);
                 Common.orderList.Add(order);
             }
             string text = JsonConvert.SerializeObject(Common.orderList); CommonFunction.WriteFile(Constants.ORDER_FILE_PATH, text);

@@ -244,7 +244,7 @@ namespace MiviVel
 				onceAmountNumericUpDown.Enabled = true;
 				onceRateAmountNumericUpDown.Enabled = false;
 				long amt = (long)onceAmountNumericUpDown.Value;
-				onceAmountLabel.Text = string.Format("{0:N0}", amt).ToString().Trim();
+				onceAmountLabel.Text = string.Format("{0:N0}", amt).Trim();
 			}
 			else if (buyTypeRadioButton2.Checked)
 			{
@@ -256,8 +256,8 @@ namespace MiviVel
 				int rate = (int)onceRateAmountNumericUpDown.Value;
 				// With rate 10 and a balance of 1,234,567, the amount is 123,456. The cast to int
 				// truncates the fraction, and a result above int.MaxValue overflows.
-				int amt = (int)(price * (decimal)(rate * 0.01m));
-				onceAmountLabel.Text = string.Format("{0:N0}", amt).ToString().Trim();
+				int amt = (int)(price * (rate * 0.01m));
+				onceAmountLabel.Text = string.Format("{0:N0}", amt).Trim();
 			}
 		}
 
@@ -486,7 +486,7 @@ namespace MiviVel
 			// Account refresh runs only on seconds divisible by 3, and then only if a refresh was
 			// requested or at least 20 seconds have passed since the last one. If a tick skips a
 			// second, the refresh waits for the next matching second.
-			if (int.Parse(timeString) % 3 == 0 && (isRequestAccount || (DateTime.Now - _lastAccountRefresh).TotalSeconds >= 20.0))
+			if (int.Parse(timeString) % 3 == 0 && (isRequestAccount || (DateTime.Now - _lastAccountRefresh).TotalSeconds >= ACCOUNT_POLL_SEC))
 			{
 				RefreshAccountAllAsync();
 				isRequestAccount = false;

@@ -15,25 +15,21 @@ namespace MiviVel
             // keeps its designer value.
             if (!string.IsNullOrEmpty(textJson))
             {
-                if (!string.IsNullOrEmpty(textJson))
-                {
-                    configModel = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigModel>(textJson);
-                }
+                configModel = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigModel>(textJson);
 
                 autoStartCheckBox.Checked = Convert.ToBoolean(configModel.autoStartCheckBox);
 
                 onceAmountNumericUpDown.Value = (decimal)double.Parse(configModel.onceAmountNumericUpDown);
-                var _tcInv = configModel.totalCountNumericUpDown;
                 // The saved count is parsed with the invariant culture. If parsing fails, the
                 // value is 0. The cast truncates, so "12.7" becomes 12.
-                decimal.TryParse(_tcInv, NumberStyles.Any, CultureInfo.InvariantCulture, out decimal _tcDec);
-                int tc = (int)_tcDec;
+                decimal.TryParse(configModel.totalCountNumericUpDown, NumberStyles.Any, CultureInfo.InvariantCulture, out decimal savedCount);
+                int tc = (int)savedCount;
                 // Counts above 30 are cut to 30, so "45" loads as 30.
                 if (tc > 30)
                 {
                     tc = 30; // 🔥 강제로 30 이하로 제한
                 }
-                totalCountNumericUpDown.Value = (decimal)tc;
+                totalCountNumericUpDown.Value = tc;
                 buyTypeRadioButton1.Checked = Convert.ToBoolean(configModel.buyTypeRadioButton1);
                 buyTypeRadioButton2.Checked = Convert.ToBoolean(configModel.buyTypeRadioButton2);
 
@@ -67,15 +63,13 @@ namespace MiviVel
                     string[] times = startTime.Split(':');
                     if (times.Length == 2)
                     {
-                        DateTime dt = new DateTime(2010, 1, 1, int.Parse(times[0]), int.Parse(times[1]), 0);
-                        buyTimePicker1.Value = dt;
+                        buyTimePicker1.Value = new DateTime(2010, 1, 1, int.Parse(times[0]), int.Parse(times[1]), 0);
                     }
 
                     string[] times2 = endTime.Split(':');
                     if (times2.Length == 2)
                     {
-                        DateTime dt2 = new DateTime(2010, 1, 1, int.Parse(times2[0]), int.Parse(times2[1]), 0);
-                        buyTimePicker2.Value = dt2;
+                        buyTimePicker2.Value = new DateTime(2010, 1, 1, int.Parse(times2[0]), int.Parse(times2[1]), 0);
                     }
                 }
 
@@ -177,8 +171,7 @@ namespace MiviVel
                 string[] times3 = configModel.allSellDateTimePicker.Split(':');
                 if (times3.Length == 2)
                 {
-                    DateTime dt3 = new DateTime(2010, 1, 1, int.Parse(times3[0]), int.Parse(times3[1]), 0);
-                    allSellDateTimePicker.Value = dt3;
+                    allSellDateTimePicker.Value = new DateTime(2010, 1, 1, int.Parse(times3[0]), int.Parse(times3[1]), 0);
                 }
 
                 daySellStopCheckBox.Checked = Convert.ToBoolean(configModel.daySellStopCheckBox);

@@ -209,7 +209,6 @@ namespace MiviVel
                                             OrderModel order = Common.orderList.Find(o => o.종목코드.Equals(종목코드));
                                             if (order != null)
                                             {
-                                                order.구분 = order.구분;
                                                 order.목표수익율손실 = string.Format("{0:F2}", 잔고_수익률);
                                                 order.스탑기준율손실 = string.Format("{0:F2}", stopProfitAdd);
                                             }
@@ -514,17 +513,17 @@ namespace MiviVel
                                                 // The grid and order record are updated and saved
                                                 // before sending, so the stage counter moves on even
                                                 // if the order fails.
-                                                stockDataGridView["잔고_가능수량", i].Value = (잔고_가능수량 - 매도수량).ToString() ?? "";
+                                                stockDataGridView["잔고_가능수량", i].Value = (잔고_가능수량 - 매도수량).ToString();
                                                 stockDataGridView["잔고_구분", i].Value = "매도이익";
                                                 stockDataGridView["잔고_구분", i].Style.BackColor = Color.Yellow;
-                                                stockDataGridView["잔고_분할매도횟수", i].Value = 잔고_분할매도횟수.ToString() ?? "";
+                                                stockDataGridView["잔고_분할매도횟수", i].Value = 잔고_분할매도횟수.ToString();
 
                                                 OrderModel order = Common.orderList.Find(o => o.종목코드.Equals(종목코드));
                                                 if (order != null)
                                                 {
                                                     order.구분 = "분할매도이익";
-                                                    order.분할매도횟수 = 잔고_분할매도횟수.ToString() ?? "";
-                                                    order.매매가능수량 = (잔고_가능수량 - 매도수량).ToString() ?? "";
+                                                    order.분할매도횟수 = 잔고_분할매도횟수.ToString();
+                                                    order.매매가능수량 = (잔고_가능수량 - 매도수량).ToString();
                                                 }
                                                 saveOrder();
 
@@ -672,17 +671,17 @@ namespace MiviVel
                                                 // As on the profit side, the state is saved before
                                                 // sending, so a failed order still moves the stage
                                                 // on.
-                                                stockDataGridView["잔고_가능수량", i].Value = (잔고_가능수량 - 매도수량).ToString() ?? "";
+                                                stockDataGridView["잔고_가능수량", i].Value = (잔고_가능수량 - 매도수량).ToString();
                                                 stockDataGridView["잔고_구분", i].Value = "분할매도손실";
                                                 stockDataGridView["잔고_구분", i].Style.BackColor = Color.LightCoral;
-                                                stockDataGridView["잔고_분할매도횟수손실", i].Value = 잔고_회수손실.ToString() ?? "";
+                                                stockDataGridView["잔고_분할매도횟수손실", i].Value = 잔고_회수손실.ToString();
 
                                                 OrderModel order = Common.orderList.Find(o => o.종목코드.Equals(종목코드));
                                                 if (order != null)
                                                 {
                                                     order.구분 = "분할매도손실";
-                                                    order.분할매도횟수손실 = 잔고_회수손실.ToString() ?? "";
-                                                    order.매매가능수량 = (잔고_가능수량 - 매도수량).ToString() ?? "";
+                                                    order.분할매도횟수손실 = 잔고_회수손실.ToString();
+                                                    order.매매가능수량 = (잔고_가능수량 - 매도수량).ToString();
                                                 }
                                                 saveOrder();
 
@@ -886,7 +885,7 @@ namespace MiviVel
                                         // rejected buy can be retried at the same stage later.
                                         잔고_분할매수횟수++;
                                         stockDataGridView["잔고_구분", i].Value = "분할매수";
-                                        stockDataGridView["잔고_분할매수횟수", i].Value = 잔고_분할매수횟수.ToString() ?? "";
+                                        stockDataGridView["잔고_분할매수횟수", i].Value = 잔고_분할매수횟수.ToString();
                                         stockDataGridView["잔고_구분", i].Style.BackColor = Color.Yellow;
                                         insertAutoDataGridView("매수주문(" + checkRate + "%분할)", 종목코드, 종목명, 매수가격, 매수수량);
                                     }
@@ -998,7 +997,7 @@ namespace MiviVel
                                     {
                                         잔고_분할매수횟수이익++;
                                         stockDataGridView["잔고_구분", i].Value = "분할매수";
-                                        stockDataGridView["잔고_분할매수횟수이익", i].Value = 잔고_분할매수횟수이익.ToString() ?? "";
+                                        stockDataGridView["잔고_분할매수횟수이익", i].Value = 잔고_분할매수횟수이익.ToString();
                                         stockDataGridView["잔고_구분", i].Style.BackColor = Color.Yellow;
                                         insertAutoDataGridView("매수주문(" + checkRate + "%분할)", 종목코드, 종목명, 매수가격, 매수수량);
                                     }

@@ -80,12 +80,9 @@ namespace MiviVel
             allSellDateTimePicker.Format = DateTimePickerFormat.Custom;
             allSellDateTimePicker.CustomFormat = "HH:mm";
 
-            DateTime dateTime1 = new DateTime(2010, 1, 1, 9, 0, 0);
-            buyTimePicker1.Value = dateTime1;
-            DateTime dateTime2 = new DateTime(2010, 1, 1, 15, 30, 0);
-            buyTimePicker2.Value = dateTime2;
-            DateTime dateTime3 = new DateTime(2010, 1, 1, 15, 25, 0);
-            allSellDateTimePicker.Value = dateTime3;
+            buyTimePicker1.Value = new DateTime(2010, 1, 1, 9, 0, 0);
+            buyTimePicker2.Value = new DateTime(2010, 1, 1, 15, 30, 0);
+            allSellDateTimePicker.Value = new DateTime(2010, 1, 1, 15, 25, 0);
 
             //저장된 설정정보 가지고 오기 ////////////////////////////////
             loadConfig();
@@ -727,7 +724,7 @@ namespace MiviVel
                                                             // Storing the count in both the grid and the saved
                                                             // order list keeps split-buy counts across restarts
                                                             // and balance refreshes.
-                                                            stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value = buyCount.ToString() ?? "";
+                                                            stockDataGridView["잔고_트레이딩뷰매수횟수", i].Value = buyCount.ToString();
                                                             break;
                                                         }
                                                     }
@@ -736,7 +733,7 @@ namespace MiviVel
                                                     if (orderModelView != null)
                                                     {
                                                         orderModelView.구분 = "트레이딩뷰분할매수";
-                                                        orderModelView.트레이딩뷰매수횟수 = buyCount.ToString() ?? "";
+                                                        orderModelView.트레이딩뷰매수횟수 = buyCount.ToString();
                                                     }
                                                     saveOrder();
                                                 }
