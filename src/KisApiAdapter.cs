@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace MiviVel
 {
     /// <summary>
-    /// 기존 KOA Studio API(mainForm.cs의 코드)를 KIS API로 교체하기 위한 어댑터.
-    /// KOA ActiveX의 이벤트/메서드 시그니처를 그대로 재현하여 mainForm.cs 변경을 최소화.
+    /// 기존 KOA Studio API(MainForm의 코드)를 KIS API로 교체하기 위한 어댑터.
+    /// KOA ActiveX의 이벤트/메서드 시그니처를 그대로 재현하여 MainForm 변경을 최소화.
     ///
     /// 범위: 로그인(토큰발급 + PINGPONG WebSocket),OnEventConnect/OnReceiveMsg 이벤트,
     ///       주문(SendOrder), SetRealReg 실시간 등록 경로, 해외주식 종목마스터 로드.
@@ -152,7 +152,7 @@ namespace MiviVel
                 // right away may therefore come back as the bare code.
                 FireOnUI(() => OnEventConnect?.Invoke(this, new KisEventConnectArgs { ReturnCode = 0 }));
 
-                // ★ 토큰 만료 30분 전 자동 갱신 + 재구독 타이머 시작
+                // 토큰 만료 30분 전 자동 갱신 + 재구독 타이머 시작
                 StartTokenRefreshTimer();
             }
             catch (Exception ex)
@@ -165,7 +165,7 @@ namespace MiviVel
         }
 
         // ---- KOA 메서드 시그니처 매칭: GetLoginInfo() ----
-        // mainForm.cs는 "ACCLIST", "USER_ID", "ACCNO" 태그로 계좌/사용자 정보를 조회.
+        // MainForm는 "ACCLIST", "USER_ID", "ACCNO" 태그로 계좌/사용자 정보를 조회.
         private string _accList = "", _htsId = "";
         public string GetLoginInfo(string tag)
         {
@@ -191,7 +191,7 @@ namespace MiviVel
             return 0;
         }
 
-        // ★ 주문 처리 후 OnReceiveMsg로 결과 통보
+        // 주문 처리 후 OnReceiveMsg로 결과 통보
         private async Task SendOrderAsync(string rqName, string scrNo, string accNo, int orderType, string stockCode, int qty, decimal price, string hogaGb, string orgOrderNo)
         {
             // The exchange comes from the master cache, so orders placed before LoadMastersAsync
@@ -288,7 +288,7 @@ namespace MiviVel
             _ = LoadMastersAsync();
         }
 
-        // ★ 마스터 다운로드를 비동기로 시작만 하고 즉시 반환한다.
+        // 마스터 다운로드를 비동기로 시작만 하고 즉시 반환한다.
         public void LoadMasters()
         {
             _ = LoadMastersAsync();
@@ -320,7 +320,7 @@ namespace MiviVel
             _reconnecting = true;
             try
             {
-                // ★ 운영시간 외 끊김은 재연결 시도하지 않음 (팝업으로 재로그인 안내)
+                // 운영시간 외 끊김은 재연결 시도하지 않음 (팝업으로 재로그인 안내)
                 if (!IsWithinActiveHours())
                 {
                     string bodyOut =
@@ -341,14 +341,14 @@ namespace MiviVel
                 int attempt = 0;
                 while (true)
                 {
-                    // ★ 사용자가 자동매매를 중지하면 즉시 루프 종료 (계속 재연결 방지)
+                    // 사용자가 자동매매를 중지하면 즉시 루프 종료 (계속 재연결 방지)
                     if (!_autoReconnect)
                     {
                         LogWsStatus("끊김", "자동매매 중지 상태 — 재연결 루프 중단");
                         return;
                     }
 
-                    // ★ 루프 진행 중 운영시간(18~08)을 벗어나면 즉시 중단
+                    // 루프 진행 중 운영시간(18~08)을 벗어나면 즉시 중단
                     if (!IsWithinActiveHours())
                     {
                         LogWsStatus("끊김", "운영시간 종료 — 재연결 루프 중단");
@@ -439,10 +439,10 @@ namespace MiviVel
         {
             try
             {
-                // ★ 자동매매 중지 상태면 토큰 갱신(=자동 재연결) 자체를 수행하지 않음
+                // 자동매매 중지 상태면 토큰 갱신(=자동 재연결) 자체를 수행하지 않음
                 if (!_autoReconnect)
                     return;
-                // ★ 운영시간(18:00~익일 08:00) 외면 토큰 자동 갱신도 하지 않음
+                // 운영시간(18:00~익일 08:00) 외면 토큰 자동 갱신도 하지 않음
                 if (!IsWithinActiveHours())
                     return;
                 if (_reconnecting) return; // 재연결 루프가 도는 중이면 건너뜀

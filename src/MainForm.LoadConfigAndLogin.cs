@@ -27,7 +27,7 @@ namespace MiviVel
                 // Counts above 30 are cut to 30, so "45" loads as 30.
                 if (tc > 30)
                 {
-                    tc = 30; // 🔥 강제로 30 이하로 제한
+                    tc = 30; // 강제로 30 이하로 제한
                 }
                 totalCountNumericUpDown.Value = tc;
                 buyTypeRadioButton1.Checked = Convert.ToBoolean(configModel.buyTypeRadioButton1);
@@ -273,7 +273,7 @@ namespace MiviVel
                 }
                 ApplyKeyMask(approveKeyTextBox, btnViewApproveKey, _approveKeyValue, false, 3, 0);
 
-                // ✨ TradingView 설정 복원
+                // TradingView 설정 복원
                 tradingviewCheckBox.Checked = Convert.ToBoolean(configModel.tradingviewCheckBox);
                 tradingviewRadioButton1.Checked = Convert.ToBoolean(configModel.tradingviewRadioButton1);
                 tradingviewRadioButton2.Checked = Convert.ToBoolean(configModel.tradingviewRadioButton2);
@@ -351,7 +351,7 @@ namespace MiviVel
             Common.openApi.OnCodeListLoaded -= OnCodeListLoaded;
             Common.openApi.OnCodeListLoaded += OnCodeListLoaded;
 
-            // ✨ KIS는 한 번의 LoadMasters()로 KOSPI/KOSDAQ/ETF 마스터를 모두 받습니다
+            // KIS는 한 번의 LoadMasters()로 미국 nas/nys/ams 마스터를 모두 받습니다
             openApi.LoadMasters();
         }
 
@@ -415,7 +415,7 @@ namespace MiviVel
             {
                 Common.isLogin = false;
 
-                // ✨ 한투 로그인 실패 코드/사유 표시
+                // 한투 로그인 실패 코드/사유 표시
                 var reason = !string.IsNullOrEmpty(e.ReturnMsg) ? e.ReturnMsg : "한투 로그인 중 오류가 발생하였습니다.";
                 var message = "[" + e.ReturnCode + "] " + reason;
 
@@ -440,7 +440,7 @@ namespace MiviVel
         {
             // 인증키등록 탭에 입력만 하고 저장하지 않은 값도 로그인에 쓰이도록 화면 값을 먼저 반영
             SyncVisibleKeyValues();
-            // ✨ API KEY / SECRET KEY / 계좌번호 / HTS ID 필수 검증 (한투 로그인 전에 먼저 확인)
+            // API KEY / SECRET KEY / 계좌번호 / HTS ID 필수 검증 (한투 로그인 전에 먼저 확인)
             {
                 // Surrounding whitespace is trimmed first, so a value of only spaces counts as
                 // missing. Only the first missing field is reported, in the order API KEY, SECRET
@@ -547,7 +547,7 @@ namespace MiviVel
                                     ItemInfo confirmItem = new ItemInfo(code, name);
                                     buyItemList.Add(confirmItem);
                                 }
-                                // ✨ 체결 직후 잔고·체결내역 갱신
+                                // 체결 직후 잔고·체결내역 갱신
                                 RefreshAccountAllAsync();
                             }
                         }

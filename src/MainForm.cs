@@ -452,7 +452,7 @@ namespace MiviVel
             // then restores "no selection".
             int oldIdx = tabControl3.SelectedIndex;
 
-            // ★ 모든 탭을 순회 — 각 탭의 최초 진입 핸들러가 1회 실행됨
+            // 모든 탭을 순회 — 각 탭의 최초 진입 핸들러가 1회 실행됨
             for (int i = 0; i < tabControl3.TabCount; i++)
             {
                 // Skip the starting tab: assigning the index that is already selected raises no

@@ -24,7 +24,7 @@ namespace MiviVel.Tests
             }
         }
 
-        // J3 인증키 등록 / J4 인증키 확인: empty box asks for a key; a key gets the service's answer.
+        // 인증키 등록 / 인증키 확인: empty box asks for a key; a key gets the service's answer.
         [Theory]
         [InlineData("approveButton", "인증키를 입력 하시기 바랍니다.", false)]
         [InlineData("approveCheckButton", "먼저 인증키를 입력 하시기 바랍니다.", true)]

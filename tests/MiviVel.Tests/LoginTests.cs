@@ -18,7 +18,7 @@ namespace MiviVel.Tests
                 app.Login();
                 Assert.Equal("12345678-01", Ui.Run(() => app.Field<Label>("accountLabel").Text));
                 Assert.True(Ui.WaitFor(() => app.Field<ToolStripStatusLabel>("connectionStatusLabel").Text == "한투 연결됨"), app.Log);
-                // J22: the masters of the three exchanges are loaded and give the names
+                // the masters of the three exchanges are loaded and give the names
                 int stocks = ((JArray)App.Market["stocks"]).Count;
                 Assert.True(app.LogSays("[마스터] 해외주식 종목 " + stocks + "개 로드 완료"), app.Log);
                 Assert.Equal("테슬라", Ui.Run(() => Common.openApi.GetMasterCodeName("TSLA")));

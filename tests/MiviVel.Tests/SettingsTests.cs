@@ -119,7 +119,7 @@ namespace MiviVel.Tests
             }
         }
 
-        // J21: the start-up notice goes to the chat service; its refusal (blank chat id) is logged.
+        // the start-up notice goes to the chat service; its refusal (blank chat id) is logged.
         [Theory]
         [InlineData("55501", true)]
         [InlineData(" ", false)]

@@ -89,7 +89,7 @@ namespace MiviVel.Tests
             }
         }
 
-        // J25: 종료 answered No keeps the window; 매뉴얼 hands the page to the system's browser
+        // 종료 answered No keeps the window; 매뉴얼 hands the page to the system's browser
         // (xdg-open, here a script on PATH that writes down its argument); 망고스케줄 with no
         // MangoSchedule.exe says so.
         [Fact]
