@@ -179,8 +179,6 @@ namespace MiviVel
             }
         }
 
-        public KisRestService RestService => _rest;
-
         /// <summary>
         /// Always returns 0 at once. The real result arrives later through OnReceiveMsg with
         /// sTrCode "주문", so a 0 here does not mean the order was accepted.
@@ -259,7 +257,7 @@ namespace MiviVel
             return 0;
         }
 
-        // ---- KOA 메서드 시그니처 매칭: GetMasterCodeName() / GetCodeListByMarket() ----
+        // ---- KOA 메서드 시그니처 매칭: GetMasterCodeName() ----
         // 캐시된 종목명을 반환.
         public string GetMasterCodeName(string stockCode)
         {
@@ -279,16 +277,7 @@ namespace MiviVel
             return await _rest.GetStockName(stockCode);
         }
 
-        /// <summary>
-        /// The market argument is ignored. Every call reloads all three US exchanges.
-        /// </summary>
-        public void GetCodeListByMarket(string market)
-        {
-            // 다운로드는 비동기로 시작만 하고 즉시 반환. 완료 시 OnCodeListLoaded 이벤트로 통지.
-            _ = LoadMastersAsync();
-        }
-
-        // 마스터 다운로드를 비동기로 시작만 하고 즉시 반환한다.
+        // 마스터 다운로드를 비동기로 시작만 하고 즉시 반환한다. 완료 시 OnCodeListLoaded 이벤트로 통지.
         public void LoadMasters()
         {
             _ = LoadMastersAsync();
