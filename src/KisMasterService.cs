@@ -54,16 +54,16 @@ namespace MiviVel
 
         public int LoadedCount { get; private set; }
 
-        private async Task LoadOneAsync(string val, string excd)
+        private async Task LoadOneAsync(string prefix, string excd)
         {
             Directory.CreateDirectory(MasterDir);
-            string codPath = Path.Combine(MasterDir, val + "mst.cod");
+            string codPath = Path.Combine(MasterDir, prefix + "mst.cod");
 
             // The file is downloaded again when it is missing or was not written on today's local
             // date. Otherwise the file already on disk is reused.
             if (!File.Exists(codPath) || File.GetLastWriteTime(codPath).Date != DateTime.Now.Date)
             {
-                string url = string.Format(MASTER_URL, val);
+                string url = string.Format(MASTER_URL, prefix);
                 byte[] zipBytes = await _http.GetByteArrayAsync(url);
                 using (var ms = new MemoryStream(zipBytes))
                 using (var archive = new ZipArchive(ms, ZipArchiveMode.Read))
@@ -74,7 +74,7 @@ namespace MiviVel
                     using (var fs = File.Create(codPath))
                         s.CopyTo(fs);
                 }
-                OnLog?.Invoke("[마스터] " + val + " 다운로드 완료");
+                OnLog?.Invoke("[마스터] " + prefix + " 다운로드 완료");
             }
 
             // cp949, 탭 구분: [4]=코드, [6]=한글명, [7]=영문명
