@@ -12,7 +12,6 @@
 //   POST /stub/drop    abort every open broker socket (the client sees an unplanned drop)
 //   POST /stub/reset   re-read the data file; forget tokens, approval keys, orders and fills (sockets stay)
 //   GET  /stub/state   cash, holdings, prices, open orders, all orders and fills as JSON
-using System.Globalization;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Text;

@@ -4,7 +4,6 @@ using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using MiviVel;
 using Newtonsoft.Json.Linq;
 using Xunit;
 

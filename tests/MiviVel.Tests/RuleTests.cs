@@ -1,5 +1,3 @@
-using System;
-using MiviVel;
 using Xunit;
 
 namespace MiviVel.Tests

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Threading;
-using MiviVel;
 using Newtonsoft.Json.Linq;
 using Xunit;
 

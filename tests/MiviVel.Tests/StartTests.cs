@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using MiviVel;
 using Xunit;
 
 namespace MiviVel.Tests
