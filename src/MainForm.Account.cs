@@ -216,7 +216,7 @@ namespace MiviVel
                     총매입금액 += 매입금액; 총평가금액 += 평가금액; 총평가손익 += 평가손익금액;
 
                     decimal 주문수수료 = 0, 매도거래세 = 0;
-                    string 구분 = "신규매수"; string 트리거횟수 = "0", 목표수익율 = "0", 스탑기준율 = "0", 목표수익율손실 = "0", 스탑기준율손실 = "0";
+                    string 구분 = "신규매수"; string 목표수익율 = "0", 스탑기준율 = "0", 목표수익율손실 = "0", 스탑기준율손실 = "0";
                     string 매도보류 = "", 강제청산 = ""; bool 매도제외 = false; string 분할매수횟수 = "0", 분할매수횟수이익 = "0", 트레이딩뷰매수횟수 = "0", 분할매도횟수손실 = "0", 분할매도횟수 = "0";
                     // Saved entries with no account are assigned to the current account. This lets
                     // them match below and be replaced when saveOrder rewrites this account.

@@ -163,7 +163,6 @@ namespace MiviVel
                                     // sits above the recorded low, and selling happens when the
                                     // return climbs back over it.
                                     double startProfit = (double)startProfitNumericUpDown3.Value;
-                                    double stopProfit = (double)stopProfitNumericUpDown3.Value;
                                     string stopState = stockDataGridView["잔고_구분", i].Value.ToString();
                                     double targetProfit = double.Parse(stockDataGridView["잔고_목표수익율손실", i].Value.ToString());
                                     double stopProfitRate = double.Parse(stockDataGridView["잔고_스탑기준율손실", i].Value.ToString());
@@ -244,7 +243,6 @@ namespace MiviVel
                                 if (sellTypeCheckBox2.Checked)
                                 {
                                     double startProfit = (double)startProfitNumericUpDown.Value;
-                                    double stopProfit = (double)stopProfitNumericUpDown.Value;
                                     string stopState = stockDataGridView["잔고_구분", i].Value.ToString();
                                     // Profit-side trailing. The peak and stop are parsed from grid
                                     // text; an empty or non-numeric cell throws here.
