@@ -165,7 +165,7 @@ namespace MiviVel
         }
 
         // ---- KOA 메서드 시그니처 매칭: GetLoginInfo() ----
-        // MainForm는 "ACCLIST", "USER_ID", "ACCNO" 태그로 계좌/사용자 정보를 조회.
+        // MainForm은 "ACCLIST", "USER_ID", "ACCNO" 태그로 계좌/사용자 정보를 조회.
         private string _accList = "", _htsId = "";
         public string GetLoginInfo(string tag)
         {
